@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using G_LitJson;
+
+public class PetGift
+{
+    public string id;           // 宠物零食标识符
+    public int    petGiftType;  // 宠物零食类型标识符
+    public string petGiftName;  // 宠物零食名称
+    public int    petGiftNums;  // 宠物零食数量
+
+    public PetGift()
+    {
+
+    }
+
+    /// <summary>
+    /// Reads each element's Id, PetGiftType, PetGiftName and PetGiftNums. The two counts go through
+    /// ToString then int.Parse, so one non-numeric value throws and no list is returned. An empty
+    /// array gives an empty list.
+    /// </summary>
+    public static List<PetGift> ParsePetGifts(JsonData jd)
+    {
+        List<PetGift> petGiftDateList = new List<PetGift>();
+
+        foreach (JsonData pet in jd)
+        {
+            PetGift petData = new PetGift()
+            {
+                id       = pet["Id"].ToString(),
+                petGiftType   = int.Parse(pet["PetGiftType"].ToString()),
+                petGiftName   = pet["PetGiftName"].ToString(),
+                petGiftNums   = int.Parse(pet["PetGiftNums"].ToString()),
+            };
+            petGiftDateList.Add(petData);
+        }
+        return petGiftDateList;
+    }
+
+    public override string ToString()
+    {
+        return "Id: " + id + ", PetGiftType: " + petGiftType + ", PetGiftName: " + petGiftName + ", PetGiftNums: " + petGiftNums;
+    }
+}

@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using G_LitJson;
+
+public class PetHome
+{
+    public string id;       // 宠物房间标识符
+    public int petType;     // 宠物类型标识符
+    public int petHomeType; // 宠物房间类型标识符
+    public long petTravelTime;
+
+    public PetHome()
+    {
+
+    }
+
+    /// <summary>
+    /// Reads each element's Id, PetType, PetHomeType and PetTravelTime. Numbers go through ToString
+    /// then Parse, so one non-numeric value throws and no list is returned. An empty array gives an
+    /// empty list.
+    /// </summary>
+    public static List<PetHome> ParsePetHomes(JsonData jd)
+    {
+        List<PetHome> petHomeDateList = new List<PetHome>();
+
+        foreach (JsonData pet in jd)
+        {
+            PetHome petData = new PetHome()
+            {
+                id       = pet["Id"].ToString(),
+                petType  = int.Parse(pet["PetType"].ToString()),
+                petHomeType = int.Parse(pet["PetHomeType"].ToString()),
+                petTravelTime = long.Parse(pet["PetTravelTime"].ToString()),
+            };
+            petHomeDateList.Add(petData);
+        }
+        return petHomeDateList;
+    }
+
+    public override string ToString()
+    {
+        return "Id: " + id + ", PetType: " + petType + ", PetHomeType: " + petHomeType + ", PetTravelTime: " + petTravelTime;
+    }
+}
