@@ -3,7 +3,7 @@ public class C2S_Store
 {
     public static readonly string msgName = "C2S_Store";
 
-    private readonly G_LitJson.JsonData jsonData = new G_LitJson.JsonData();
+    private readonly JsonData jsonData = new JsonData();
 
     public C2S_Store()
     {
@@ -13,9 +13,9 @@ public class C2S_Store
     /// <summary>
     /// Returns the one JsonData this instance owns, keyed by msgName; each call replaces its PetId.
     /// </summary>
-    public G_LitJson.JsonData CreateStoreMsg(string petId)
+    public JsonData CreateStoreMsg(string petId)
     {
-        G_LitJson.JsonData para = new G_LitJson.JsonData();
+        JsonData para = new JsonData();
         para["PetId"] = petId;
 
         jsonData[msgName] = para;
