@@ -17,7 +17,7 @@ public class ButtonChangeScreen : MonoBehaviour {
 
 	public void OnClick() {
 		// Both a type and a name are needed; otherwise clicking does nothing.
-		if (type != UI_TYPE.NONE && name != string.Empty) {
+		if (type != UI_TYPE.none && name != string.Empty) {
 			G_MonoSingleton<G_UIMgr>.Instance().OpenUI(name, true, type);
 		}
 	}

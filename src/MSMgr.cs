@@ -146,6 +146,26 @@ public class MSMgr : G_MonoSingleton<MSMgr>
         F_Tips.CreateTextTips("感谢您的分享:)");
     }
 
+    /// <summary>
+    /// 开始分享到微信: TravelAlbum shares the image file at imageUrl (the captured album), ImageUrl
+    /// shares the image at that address. The answer comes back through OnShareResultHandler.
+    /// </summary>
+    public void StartShareSDK(ShareType shareType, string imageUrl)
+    {
+        m_StartShareSDK = true;
+        ShareContent content = new ShareContent();
+        if (shareType == ShareType.TravelAlbum)
+        {
+            content.SetImagePath(imageUrl);
+        }
+        else
+        {
+            content.SetImageUrl(imageUrl);
+        }
+        content.SetShareType(ContentType.Image);
+        this.ssdk.ShareContent(PlatformType.WeChat, content);
+    }
+
     #endregion ******************此处是分享******************
 
     /// <summary>
@@ -321,6 +341,9 @@ public class MSMgr : G_MonoSingleton<MSMgr>
         // The event is raised by socket callbacks. The handler only sets a flag that Update
         // consumes.
         EventManager.m_GlobalEvent_ConnectWaitingEnd.OnCallBackEventVoid += this.OnConnectWaitingEnd;
+
+        //检查新版本 通过后登录
+        this.SendGetVersion();
     }
 
     /// <summary>
@@ -433,6 +456,7 @@ public class MSMgr : G_MonoSingleton<MSMgr>
         GDMgr.Instance.m_sActivityUrl = jdata["ActivityUrl"].ToString();
         GDMgr.Instance.m_sPlatformUrl = jdata["PlatformUrl"].ToString();
         GDMgr.Instance.m_sFeedPetUrl = jdata["FeedPetUrl"].ToString();
+        GDMgr.Instance.m_lServers = Server.ParseServers(jdata["Servers"]);
 
         // These must be stored before NeedForcedUpdate, which reads them through
         // GetGameVersionFromServer.
@@ -451,8 +475,11 @@ public class MSMgr : G_MonoSingleton<MSMgr>
         }
         else
         {
-            //如果版本校验通过 继续获取游戏内数据
-            this.SendTokenLoginData();
+            //如果版本校验通过 继续获取游戏内数据 没有登录凭据时选择服务器
+            if (!this.SendTokenLoginData())
+            {
+                G_UIMgr.Instance().ShowUI("UI_ChoseCoin");
+            }
         }
     }
 
@@ -475,6 +502,7 @@ public class MSMgr : G_MonoSingleton<MSMgr>
                                                     MSMgr.m_PlayerData.GameToken, "zh");
         // Goes through SendWebSocket, which opens the socket first when it is not connected.
         MSMgr.Instance().SendWebSocket(sData);
+        G_UIMgr.Instance().ShowUI("UIMainScreen");
         return true;
     }
 
@@ -593,7 +621,7 @@ public class MSMgr : G_MonoSingleton<MSMgr>
         {
             return false;
         }
-        return this.webSocket.IsConnected;
+        return this.webSocket.ReadyState == WebSocketState.Open;
     }
 
     /// <summary>

@@ -126,6 +126,7 @@ public class UI_Account : G_BaseUI
     {
         base.OnStart();
         
+        Rrefresh();
         // Restores the number saved by SendRegisterData or SendLoginData.
         m_uPhoneNumber.value = MSMgr.m_PlayerData.PhoneNumber;
         InitEffectPig();
@@ -367,6 +368,7 @@ public class UI_Account : G_BaseUI
         JsonData jdata = c2SLogin.CreatePasswordLoginMsg(
             new object[] { GetMobileCode(), m_uPhoneNumber.value, m_uPassword.value, "zh" });
         G_MonoSingleton<MSMgr>.Instance().SendWebSocket(jdata);
+        G_UIMgr.Instance().ShowUI("UIMainScreen");
     }
 
     private void ClickOK()

@@ -644,7 +644,7 @@ namespace G_Engine
         }
 
         /// <summary>
-        /// Call from the main thread (for example from OnUpdate) so handlers may touch Unity
+        /// Called from OnUpdate, on the main thread, so handlers may touch Unity
         /// objects. Handlers run in enum order. Each flag is cleared after its handler returns, so
         /// a handler that requests its own type again has that request cleared.
         /// </summary>
@@ -999,7 +999,7 @@ namespace G_Engine
         /// </summary>
         protected virtual void OnUpdate(float deltaTime)
         {
-
+            UpdateMainThreadHandle();
         }
 
         protected virtual void OnRealtimeUpdate(float deltaTime)

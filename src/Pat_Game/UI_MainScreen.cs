@@ -399,7 +399,7 @@ namespace Pat_Game
             base.HandleTips2();
             // The closed flag is set before closing the screen.
             MSMgr.Instance().m_bWebSocketClosed = true;
-            this.ClickClose();
+            this.CloseOnReply();
         }
 
         protected override void OnAwake()
@@ -530,7 +530,7 @@ namespace Pat_Game
         protected override void HandleChangeUI8()
         {
             MSMgr.m_PlayerData.GameToken = string.Empty;
-            this.ClickClose();
+            this.CloseOnReply();
         }
 
         void HandleNetRecEventForFeed(string strData)
@@ -646,7 +646,7 @@ namespace Pat_Game
             if (!MSMgr.Instance().SendTokenLoginData())
             {
                 F_Tips.CreateTextTips("与服务断开连接");
-                this.ClickClose();
+                this.CloseOnReply();
             }
         }
 
@@ -661,7 +661,7 @@ namespace Pat_Game
             F_Tips.CreateTextTips("无法连接服务器");
             // When unreachable, the token is cleared before closing.
             MSMgr.m_PlayerData.GameToken = string.Empty;
-            this.ClickClose();
+            this.CloseOnReply();
         }
 
         void HandleNetRecEventForGetFreeFeedTimeLeft(string strData)
@@ -696,7 +696,7 @@ namespace Pat_Game
 
             // TotalHours keeps hours past a day, so 90000 s gives 25 hours rather than 1.
             TimeSpan ts1 = new TimeSpan(0, 0, m_iFeedUpdateTime);
-            feedUpdateTimeLabel.text = string.Format(G_Localization.GetLocalization(feedUpdateTimeLabel.stringId), ts1.TotalHours, ts1.Minutes, ts1.Seconds);
+            feedUpdateTimeLabel.text = string.Format(G_Localization.GetLocalization(feedUpdateTimeLabel.stringId), (int)ts1.TotalHours, ts1.Minutes, ts1.Seconds);
         }
 
 
@@ -738,7 +738,7 @@ namespace Pat_Game
             {
                 m_iFeedUpdateTime--;
                 TimeSpan ts1 = new TimeSpan(0, 0, m_iFeedUpdateTime);
-                feedUpdateTimeLabel.text = string.Format(G_Localization.GetLocalization(feedUpdateTimeLabel.stringId), ts1.TotalHours, ts1.Minutes, ts1.Seconds);
+                feedUpdateTimeLabel.text = string.Format(G_Localization.GetLocalization(feedUpdateTimeLabel.stringId), (int)ts1.TotalHours, ts1.Minutes, ts1.Seconds);
                 totalTime = 0f;
             }
         }
@@ -1894,6 +1894,17 @@ namespace Pat_Game
             };
 
             OnTween(TweenType.ScaleAndAlpha, GetOnWillDestroy);
+        }
+
+        /// <summary>
+        /// The reply handlers close through here: a reply can come while the opening tween still
+        /// plays, which ClickClose ignores, so that tween is stopped first.
+        /// </summary>
+        void CloseOnReply()
+        {
+            GetComponent<TweenScale>().enabled = false;
+            GetComponent<TweenAlpha>().enabled = false;
+            this.ClickClose();
         }
     }
 }
