@@ -28,7 +28,7 @@ public class GDMgr
     public List<int> m_TravelGifts = new List<int>();
 
     // 邀请码
-    public string m_sInvitationCode;
+    public string m_sInvitationCode = string.Empty;
     public int m_iInvitationReward;
 
     // 礼物配置表
