@@ -19,12 +19,12 @@ public static class Program
     public static int Main(string[] args)
     {
         var clock = Stopwatch.StartNew();
-        long frames = 0;
         Frame = () =>
         {
             EngineHost.Tick(FrameTime);
-            var ahead = ++frames * FrameTime * 1000 - clock.ElapsedMilliseconds;
+            var ahead = FrameTime * 1000 - clock.ElapsedMilliseconds;
             if (ahead > 0) Thread.Sleep((int)ahead);
+            clock.Restart();
         };
         Scenes.Register();
         SceneManager.LoadScene(Scenes.Loader);
