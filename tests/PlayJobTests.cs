@@ -208,9 +208,6 @@ public class PlayJobTests
     {
         LogIn();
         Hatch();
-        string path = CacheImage.CachePath("https://cdn.example/images/swc_desc.png", ""); // the image, cached
-        Directory.CreateDirectory(Path.GetDirectoryName(path));
-        File.WriteAllBytes(path, new Texture2D(3, 5).EncodeToPNG());
         var recharge = G_UIMgr.Instance().GetUI<UI_Recharge>("UI_Recharge");
         Run("click UIMainScreen.ClickRecharge");
         Up("UI_Recharge");

@@ -20,10 +20,11 @@ public static class World
     {
         var data = Path.Combine(Path.GetTempPath(), "pet-tests-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", data);
-        // Another test run may hold the port: wait for it.
-        for (var until = DateTime.Now.AddMinutes(10); ; Thread.Sleep(500))
-            try { Server = GameServer.Program.Start(18650, null); break; }
-            catch when (DateTime.Now < until) { }
+        Server = GameServer.Program.Start(18650, null);
+        // The recharge screen's images (3 x 5), cached: no test reaches for their outside host.
+        Directory.CreateDirectory(CacheImage.CacheFolder);
+        foreach (var coin in new[] { "swc", "aba" })
+            File.WriteAllBytes(CacheImage.CachePath("https://cdn.example/images/" + coin + "_desc.png", ""), new Texture2D(3, 5).EncodeToPNG());
         Scenes.Register();
     }
 
