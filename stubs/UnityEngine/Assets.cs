@@ -46,9 +46,7 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] m_Bytes;
-        public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text); }
         internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
-        public byte[] bytes { get { return m_Bytes; } }
         public string text { get { using (var r = new StreamReader(new MemoryStream(m_Bytes), Encoding.UTF8, true)) return r.ReadToEnd(); } }
         public override string ToString() { return text; }
     }

@@ -40,7 +40,6 @@ namespace UnityEngine
                 Time.unscaledDeltaTime = deltaTime;
                 Time.deltaTime = deltaTime * Time.timeScale;
                 Time.time += Time.deltaTime;
-                Time.unscaledTime += deltaTime;
                 Time.realtimeSinceStartup += deltaTime;
                 s_KeysDown.Clear();
                 s_KeysDown.UnionWith(s_FedKeys);
@@ -459,7 +458,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }

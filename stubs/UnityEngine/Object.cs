@@ -18,7 +18,6 @@ namespace UnityEngine
             set { if (this is Component c && c.m_GameObject is GameObject g) g.m_Name = value; else m_Name = value; }
         }
 
-        public int GetInstanceID() { return m_Id; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
         public override int GetHashCode() { return m_Id; }
         public override bool Equals(object other) { return other is Object o ? this == o : other is null && m_Destroyed; }
@@ -152,7 +151,7 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform m_Parent;
         internal readonly List<Transform> m_Children = new List<Transform>();
@@ -164,7 +163,6 @@ namespace UnityEngine
         public Transform root { get { return m_Parent is null ? this : m_Parent.root; } }
         public int childCount { get { return m_Children.Count; } }
         public Transform GetChild(int index) { return m_Children[index]; }
-        public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 
         public Vector3 lossyScale { get { return m_Parent is null ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale); } }
         public Vector3 position
@@ -231,14 +229,12 @@ namespace UnityEngine
         }
         public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(this, c => c.m_Method == methodName); }
         public void StopCoroutine(Coroutine routine) { EngineHost.StopCoroutines(this, c => c == routine); }
-        public void StopAllCoroutines() { EngineHost.StopCoroutines(this, c => true); }
 
         public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             EngineHost.s_Invokes.Add(new EngineHost.Invocation { Owner = this, Method = methodName, Due = Time.time + time, Rate = repeatRate });
         }
-        public void CancelInvoke() { EngineHost.s_Invokes.RemoveAll(i => ReferenceEquals(i.Owner, this)); }
         public void CancelInvoke(string methodName) { EngineHost.s_Invokes.RemoveAll(i => ReferenceEquals(i.Owner, this) && i.Method == methodName); }
     }
 

@@ -31,7 +31,6 @@ public abstract class UITweener : MonoBehaviour
     int mDirection = 1;
     List<EventDelegate> mRunning;
 
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); Sample(false); } }
     public int direction { get { return mDirection; } }
 
     public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace cn.sharesdk.unity3d
 {
-    public enum PlatformType { WeChat, WeChatMoments }
+    public enum PlatformType { WeChat }
     public enum ResponseState { Begin, Success, Fail, Cancel }
 
     public static class ContentType
@@ -18,8 +18,6 @@ namespace cn.sharesdk.unity3d
         public int shareType;
         public void SetImageUrl(string url) { imageUrl = url; }
         public void SetImagePath(string path) { imagePath = path; }
-        public void SetText(string value) { text = value; }
-        public void SetTitle(string value) { title = value; }
         public void SetShareType(int type) { shareType = type; }
     }
 
