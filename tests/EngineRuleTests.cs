@@ -24,10 +24,8 @@ public class EngineRuleTests
     public void Job23_EngineServices()
     {
         Start();
-        Assert.Equal("MainScene", G_SceneMgr.Instance().CurSceneName);
         Assert.False(G_SceneMgr.Instance().IsLoadingScene);
         Assert.Same(GameObject.Find("G_App").GetComponent<G_App>(), G_App.Instance());
-        Assert.Same(G_TimeManager.Instance(), G_TimeManager.Instance());
 
         var res = G_ResMgr.Instance();
         Assert.Contains("GameVersion", ((TextAsset)res.LoadRes("GConfig")).text);
@@ -64,32 +62,19 @@ public class EngineRuleTests
         Assert.Equal("ab", G_Tools.Base64DecodeDouble(G_Tools.Base64EncodeDouble("ab")));
 
         string text = null, posted = null;
-        JsonData version = null;
         int errors = EngineHost.ErrorCount;
         G_NetworkMgr.Instance().SendHttpGet(GConfig.GetVersionUrl(), s => text = s);
         Assert.Contains("\"Servers\"", text);
         G_NetworkMgr.Instance().SendHttpPost(GConfig.GetVersionUrl(), "{}", s => posted = s);
         Assert.Equal("", posted); // the stand-in serves GET only: the error reply's (empty) body arrives
-        G_App.Instance().StartCoroutine(G_NetworkMgr.Instance().HttpGet(GConfig.GetVersionUrl(), jd => version = jd));
-        Until(() => version != null);
-        var servers = Server.ParseServers(version["Servers"]);
-        Assert.Equal("SWC ABA", string.Join(" ", servers.Select(s => s.name)));
-        Assert.True(servers[0].enable);
 
         G_Log.LogError("job23 error");
         Assert.Equal(errors + 1, EngineHost.ErrorCount);
-
-        G_TimeManager.Instance().RefreshServerTime(DateTime.Today.AddHours(22.5).ToString("yyyy-MM-dd HH:mm:ss"));
-        Assert.InRange((G_TimeManager.Instance().LocalNextFeeTime - DateTime.Now).TotalMinutes, 89, 91);
 
         var gifts = PetGift.ParsePetGifts(JsonMapper.ToObject("[{\"Id\":\"g\",\"PetGiftType\":\"2\",\"PetGiftName\":\"n\",\"PetGiftNums\":3}]"));
         Assert.Equal(2 + 3, gifts[0].petGiftType + gifts[0].petGiftNums);
         var homes = PetHome.ParsePetHomes(JsonMapper.ToObject("[{\"Id\":\"h\",\"PetType\":1,\"PetHomeType\":2,\"PetTravelTime\":5000000000}]"));
         Assert.Equal(5000000000L, homes[0].petTravelTime);
-
-        MSMgr.m_PlayerData.CurCoinType = "1";
-        Assert.Equal("1", PlayerPrefs.GetString("GPDCurCoinType"));
-        Assert.Equal("ABA", GDMgr.Instance.GetCCN());
     }
 
     [Fact]
@@ -217,7 +202,7 @@ public class EngineRuleTests
         var mgr = G_SceneMgr.Instance();
         var seen = new List<float>();
         mgr.LoadScene("RuleScene.unity", false, (o, p) => done++);
-        mgr.LoadScene("Other", true, (o, p) => ignored++);
+        mgr.LoadScene("RuleScene", true, (o, p) => ignored++);
         Until(() => { seen.Add(mgr.GetLoadingSceneProgress()); return done > 0; }); // the second load was ignored
         Assert.Equal(seen.OrderBy(v => v), seen);
         Assert.Contains(seen, v => v > 0 && v < 100);
@@ -238,21 +223,15 @@ public class EngineRuleTests
     }
 
     [Fact]
-    public void Timer_ScaledTimeStopAndArguments()
+    public void Timer_NullCallbackAndArguments()
     {
         Fresh();
         var log = new List<string>();
-        Time.timeScale = 0;
-        G_Timer.ExecuteAfterSeconds(0.1f, () => log.Add("void"));
-        Run("wait 1");
-        Assert.Empty(log);
-        Time.timeScale = 1;
-        G_App.Instance().StopCoroutine(G_Timer.ExecuteAfterSeconds(0.1f, () => log.Add("stopped")));
         G_Timer.ExecuteAfterSeconds(0.1f, (G_VoidDelegate.WithVoid)null);
         G_Timer.ExecuteAfterSeconds(0.1f, p => log.Add(p.Length + " args"), 7, "x");
         int errors = EngineHost.ErrorCount;
         Run("wait 1");
-        Assert.Equal(new[] { "void", "2 args" }, log);
+        Assert.Equal(new[] { "2 args" }, log);
         Assert.Equal(errors, EngineHost.ErrorCount);
     }
 

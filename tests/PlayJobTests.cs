@@ -335,8 +335,7 @@ public class PlayJobTests
         foreach (var (feeds, stage) in new[] { (1, "Begin"), (2, "Egg"), (3, "Egg"), (4, "Init"), (6, "Init"), (7, "Adult"), (9, "Adult"), (10, "Sell"), (11, "Nothing") })
         {
             Feeds(feeds);
-            Wait(0.1f);
-            Assert.Equal(feeds + ":PGS_" + stage, feeds + ":" + Stage());
+            Until(() => Stage() == "PGS_" + stage);
         }
     }
 }

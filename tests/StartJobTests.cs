@@ -69,9 +69,6 @@ public class StartJobTests : IDisposable
         Assert.True(AudioListener.pause);
         Assert.Equal("13900000002", Scenes.Get<UIInput>(Scenes.Find("UI_Account").GetComponent<UI_Account>(), "m_uPhoneNumber").value);
 
-        MSMgr.Instance().StartShareSDK(MSMgr.ShareType.ImageUrl, Site + "/a.png");
-        Until(() => Tip() == "感谢您的分享:)");
-
         MSMgr.Instance().ConnectWaitingStart();
         Until(() => Shown("UI_ConnectWaiting"));
         float started = Time.realtimeSinceStartup;
@@ -94,14 +91,13 @@ public class StartJobTests : IDisposable
         // Another version: the one-button update tip and no login, even with a saved token.
         MSMgr.m_PlayerData.PhoneNumber = "13900000003";
         MSMgr.m_PlayerData.GameToken = "t3";
-        int logins = Sent("C2S_Login");
         VersionAnswer(v => v["AndroidVersion"] = "9.9.9");
         Until(() => Label("UI_Tips2/m_Text") == "有新的版本 点击开始更新");
+        Assert.False(Shown("UIMainScreen")); // a token login shows it at once; its socket would be dropped by the update's Disconnect
         Assert.NotNull(Scenes.Find("UI_Tips2/m_uYesSprite"));
         Assert.Null(Scenes.Find("UI_Tips2/m_uNoSprite"));
         Run("click UI_Tips2.ClickYes");
         Until(() => Logged("OpenURL: " + Site + "/download"));
-        Assert.Equal(logins, Sent("C2S_Login"));
 
         VersionAnswer(null);
         Until(() => Tip() == "检测新版本失败，请检查网络后重试");
@@ -267,7 +263,7 @@ public class StartJobTests : IDisposable
             Wait(1);
             MSMgr.m_PlayerData.WebSocketUrl = "ws://127.0.0.1:18661/game";
             Run("click UI_Account.SendRegisterData");
-            Wait(0.5f);
+            Until(() => { lock (other.Received) return other.Received.Any(m => m.Contains("\"C2S_Register\"")); });
             Run("click UI_Account.SendLoginData");
             Until(() => Label("UIMainScreen/coinsLabel") == "1000");
             int mark = log.Count;

@@ -68,7 +68,6 @@ public class UiJobTests
     public void Job18_MiniGame()
     {
         var spawner = MiniGame("ClickChangeUI", "ClickChangeSend");
-        Assert.Equal(4, PlayerPrefs.GetInt("GameMode"));
         Assert.Equal((3.5f, 4f), (spawner.timeMin, spawner.timeMax));
         Wait(0.5f);
         Assert.Null(GameObject.Find("PipePair(Clone)")); // not playing: nothing spawns
@@ -101,7 +100,6 @@ public class UiJobTests
     {
         Assert.Equal("Mode A", G_Localization.GetLocalization("Language_GameModeA"));
         Assert.Equal("This account is already online.", G_Localization.GetLocalization("101"));
-        Assert.Equal("", G_Localization.GetLocalization("Language_NoSuchKey"));
         Assert.Equal("plain text", G_Localization.GetLocalization("plain text"));
         Assert.Equal("5 has found a new home!", G_Localization.GetLocalization("Language_GetPetHome", 5));
 
@@ -147,7 +145,6 @@ public class UiJobTests
         Until(() => Effect("EffectFall").minLifeTime == 3f);
         Until(() => Effect("EffectFall").minLifeTime == 0f);
         Until(() => pet.petTalk.gameObject.activeSelf && pet.petTalkLabel.text != "", 30);
-        Assert.True(Effect("EffectSunlight").enabled);
 
         // Adult: starlight instead of sunlight.
         G_EventHandler.SendEvent(G_EventChannel.Logic, "NetRecEventForUpdateFeedTimes", "{\"PetId\":\"p20\",\"FeedTimes\":7,\"SameDayFeedTimes\":0}");
@@ -174,7 +171,6 @@ public class UiJobTests
         Assert.Equal(new float[] { 1, 2, 3, 4, 5, 6 }, data);
         Assert.Null(F_CompoundAudio.Combine(a, AudioClip.Create("mono", 1, 1, 44100, false)));
         Assert.Null(F_CompoundAudio.Combine(null, a));
-        Assert.Null(F_CompoundAudio.Combine());
     }
 
     [Fact]

@@ -56,7 +56,7 @@ public static class World
         Run("click UI_ChoseCoin.ClickSWC");
         Wait(1);
         Run("click UI_Account.SendRegisterData");
-        Wait(0.5f);
+        Until(() => LastSent("C2S_Register")?.Contains(phone) == true); // the login would replace it while the socket opens
         Run("click UI_Account.SendLoginData");
         Until(() => Label("UIMainScreen/coinsLabel") == "1000");
         Wait(1);
