@@ -263,7 +263,7 @@ public class StartJobTests : IDisposable
             Wait(1);
             MSMgr.m_PlayerData.WebSocketUrl = "ws://127.0.0.1:18661/game";
             Run("click UI_Account.SendRegisterData");
-            Until(() => { lock (other.Received) return other.Received.Any(m => m.Contains("\"C2S_Register\"")); });
+            Until(() => LastSent("C2S_Register", other) != null);
             Run("click UI_Account.SendLoginData");
             Until(() => Label("UIMainScreen/coinsLabel") == "1000");
             int mark = log.Count;

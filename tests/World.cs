@@ -89,8 +89,9 @@ public static class World
 
     public static string Sprite(string path) => Scenes.Find(path)?.GetComponent<UISprite>()?.spriteName;
 
-    public static string LastSent(string msg)
+    public static string LastSent(string msg, GameServer.Host host = null)
     {
-        lock (Server.Received) return Server.Received.LastOrDefault(m => m.Contains("\"" + msg + "\""));
+        var received = (host ?? Server).Received;
+        lock (received) return received.LastOrDefault(m => m.Contains("\"" + msg + "\""));
     }
 }
