@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -218,8 +219,19 @@ public class EngineRuleTests
 
         mgr.LoadScene("RuleScene", true, (o, p) => done++);
         Until(() => builds == 2 && done == 2);
-        Assert.True(mgr.IsLoadingScene); // auto-activated, but only ActivationScene ends the load
+        Assert.False(mgr.IsLoadingScene); // auto-activated: the load is over, the next one is taken
+        Assert.Equal("RuleScene", mgr.CurSceneName);
+        mgr.LoadScene("RuleScene", true, (o, p) => done++);
+        Until(() => builds == 3 && done == 3);
         Assert.Equal(0, ignored);
+
+        // A coroutine that yields a scene loader goes on once the scene is loaded.
+        var loader = new G_SceneLoader("RuleScene");
+        bool waited = false;
+        IEnumerator WaitForLoad() { yield return loader; waited = true; }
+        G_App.Instance().StartCoroutine(WaitForLoad());
+        Until(() => waited);
+        Assert.True(loader.IsDone());
     }
 
     [Fact]

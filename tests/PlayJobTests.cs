@@ -147,6 +147,11 @@ public class PlayJobTests
         Until(() => Coins == "1020" && Scenes.Find("UI_Warehouse/Item0") == null); // refetched: none left
         Assert.Contains("\"PetId\":\"" + id + "\"", LastSent("C2S_Sell"));
         Assert.Contains("\"State\":1", LastSent("C2S_GetPets"));
+
+        // A refusal and a notice in the same frame: the tip keeps the refusal's text.
+        Send("NetRecEventForBrood", "{\"ErrCode\":1,\"ErrMsg\":\"孵化失败\"}");
+        Send("NetRecEventForRefreshNotifyTips", "{\"Msg\":\"m\"}");
+        TextTip("孵化失败");
     }
 
     [Fact]

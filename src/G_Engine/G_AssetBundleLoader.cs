@@ -41,14 +41,14 @@ namespace G_Engine
         IEnumerator Execute()
         {
             /**这里的assetbundle指的是放置所有[打包后assetbundle]的文件夹，这里用到了WWW类，使用WWW类可以使用沙盒机制，
-                其中参数0代表资源的版本，assetbundle内部提供了版本管理机制，即：
+                其中第二个参数代表资源的版本，assetbundle内部提供了版本管理机制，即：
                 “第一次调用LoadFromCacheOrDownload会正常下载，以后调用此函数会比较版本，
                    若版本不同，编辑器会自动重新从服务器下载，若无，则直接从本地拿”
             */
             string manifestURL = G_LocalPath.AssetBundlePath + "AssetBundle";
-            // The version is fixed at 0, so once the manifest is cached, that cached copy is
-            // reused.
-            WWW manifestWWW =  WWW.LoadFromCacheOrDownload(manifestURL, 0);
+            // The manifest is fetched anew each time (not from the cache), so the hashes below are
+            // the server's current ones.
+            WWW manifestWWW =  new WWW(manifestURL);
             yield return manifestWWW;
             // A manifest error ends the coroutine without invoking callbacks, so IsDone stays
             // false.
@@ -84,6 +84,10 @@ namespace G_Engine
                 // its assets can resolve references into them.
                 WWW dependenceWWW = WWW.LoadFromCacheOrDownload(dUrl, manifest.GetAssetBundleHash(dependences[i]));
                 yield return dependenceWWW;
+                if (!string.IsNullOrEmpty(dependenceWWW.error))
+                {
+                    Debug.Log(dependenceWWW.error);
+                }
 
                 //所有依赖包和当前替换包的依赖关系都搞明白了。
                 dAssetBundles[i] = dependenceWWW.assetBundle;
@@ -92,7 +96,7 @@ namespace G_Engine
             //依赖的所有资源都load出来之后才可以load替换资源包
             string resPath = G_LocalPath.AssetBundlePath + Name;
             //下载替换bundle
-            WWW resWWW = WWW.LoadFromCacheOrDownload(resPath, manifest.GetAssetBundleHash(Name + ".ab"));
+            WWW resWWW = WWW.LoadFromCacheOrDownload(resPath, manifest.GetAssetBundleHash(Name));
             yield return resWWW ;
             if (!string.IsNullOrEmpty(resWWW .error))
             {
@@ -100,9 +104,10 @@ namespace G_Engine
             }
             else
             {
-                m_AssetBundle = resWWW.assetBundle;
                 //释放原来内存并用新bundle资源替换
-                m_AssetBundle.Unload(false);
+                if (m_AssetBundle != null)
+                    m_AssetBundle.Unload(false);
+                m_AssetBundle = resWWW.assetBundle;
 
                 // Callbacks run only on success. On error they stay queued.
                 LoadDoneCallback();
@@ -114,8 +119,10 @@ namespace G_Engine
              */
             foreach (AssetBundle b in dAssetBundles)
             {
-                // Passing false keeps any objects already loaded from the dependency bundles.
-                b.Unload(false);
+                // Passing false keeps any objects already loaded from the dependency bundles. A
+                // dependency that failed to download has no bundle to release.
+                if (b != null)
+                    b.Unload(false);
             }
         }
 

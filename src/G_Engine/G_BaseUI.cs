@@ -637,10 +637,11 @@ namespace G_Engine
             // requests of one type before then collapse into a single run.
             m_bExecuteOnce[(int)mtht] = true;
             m_uCurMTHT = mtht;
-            // Tips maps to slot 0, Tips2 to 1 and TipsOnly to 2. Any other type writes errMsg
-            // (empty by default) into slot 0, which HandleTips reads.
-            int tmpIndex = mtht == MainThreadHandleType.Tips ? 0 : mtht == MainThreadHandleType.Tips2 ? 1 : mtht == MainThreadHandleType.TipsOnly ? 2 : 0;
-            m_sTipsMsg[tmpIndex] = errMsg;
+            // Tips maps to slot 0, Tips2 to 1 and TipsOnly to 2. Any other type leaves the slots
+            // alone, so a pending tip keeps its text.
+            int tmpIndex = mtht == MainThreadHandleType.Tips ? 0 : mtht == MainThreadHandleType.Tips2 ? 1 : mtht == MainThreadHandleType.TipsOnly ? 2 : -1;
+            if (tmpIndex >= 0)
+                m_sTipsMsg[tmpIndex] = errMsg;
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace G_Engine
         public IEnumerator HttpGet (string url, HttpCallback callback = null)
         {
             // Runs as a coroutine. Each outcome invokes the callback once: parsed JSON on status
-            // 200, otherwise null.
+            // 200, otherwise (or when the body is not JSON) null.
             UnityWebRequest request = UnityWebRequest.Get(url);
             yield return request.Send();
             JsonData jd = null;
@@ -41,7 +41,11 @@ namespace G_Engine
             }
             else if (request.responseCode == 200) {
                 string returnData = request.downloadHandler.text;
-                jd = JsonMapper.ToObject (returnData);
+                try {
+                    jd = JsonMapper.ToObject (returnData);
+                }
+                catch (LitJson.JsonException) {
+                }
             }
             if (callback != null)
                 callback (jd);

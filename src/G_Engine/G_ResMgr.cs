@@ -32,7 +32,8 @@ namespace G_Engine
         void Update()
         {
             // Iterates backwards so RemoveAt(i) skips nothing. Loaders that callbacks append land
-            // beyond i and are checked next frame.
+            // beyond i and are checked next frame. The loader leaves the loading list before its
+            // callback runs, so a callback that unloads other entries cannot shift index i.
             for (int i = m_LoadingResLoaderList.Count - 1; i >= 0; i--)
             {
                 G_IResLoader resLoader = m_LoadingResLoaderList[i];
@@ -41,8 +42,8 @@ namespace G_Engine
                     // The loader is moved to the loaded list before its callback runs. A callback
                     // that asks for the same name therefore finds it as loaded.
                     m_LoadedResLoaderList.Add(resLoader);
-                    resLoader.LoadDoneCallback();
                     m_LoadingResLoaderList.RemoveAt(i);
+                    resLoader.LoadDoneCallback();
                 }
             }
         }

@@ -103,9 +103,13 @@ namespace G_Engine
             m_DataList.Add(new LoadResDoneCallbackData(loadResDone, paramList));
         }
 
+        /// <summary>
+        /// Used as an enumerator, this keeps returning true until IsDone, so a waiting coroutine
+        /// pauses until the scene is loaded.
+        /// </summary>
         public bool MoveNext()
         {
-            return false;
+            return !IsDone();
         }
 
         public void Reset()

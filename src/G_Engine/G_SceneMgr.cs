@@ -140,11 +140,12 @@ namespace G_Engine
 				{
 					// 马上激活场景
 					if (m_bAutoActivationScene)
-						m_SceneLoader.ActivationScene();
-					m_SceneLoader.LoadDoneCallback();
-					// Update never clears IsLoadingScene. ActivationScene must be called, even
-					// with auto-activation on, before another LoadScene is accepted.
+						ActivationScene();
+					// Without auto-activation, ActivationScene must be called before another
+					// LoadScene is accepted. Marked before the callback, so a LoadScene made from
+					// it keeps its own callback.
 					m_bIsLoadedCallBack = true;
+					m_SceneLoader.LoadDoneCallback();
 				}
 			}
 		}
@@ -169,8 +170,8 @@ namespace G_Engine
 			if (m_SceneLoader != null)
 			{
 				m_SceneLoader.ActivationScene();
-				// Only this method ends the load state and updates CurSceneName to the loaded
-				// scene.
+				// This method ends the load state and updates CurSceneName to the loaded scene;
+				// Update calls it when auto-activation is on.
 				IsLoadingScene = false;
 				CurSceneName = LoadingSceneName;
 			}

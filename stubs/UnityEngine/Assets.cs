@@ -140,7 +140,8 @@ namespace UnityEngine
             return (name == "AssetBundleManifest" ? new AssetBundleManifest { name = name } : Resources.Blank(typeof(T) == typeof(Object) ? typeof(Texture2D) : typeof(T), name)) as T;
         }
         public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return new AssetBundleRequest { asset = LoadAsset<T>(name), isDone = true, progress = 1f }; }
-        public void Unload(bool unloadAllLoadedObjects) { }
+        // The bundle object is gone afterwards (it == null), as in Unity.
+        public void Unload(bool unloadAllLoadedObjects) { m_Destroyed = true; }
     }
 
     public sealed class AssetBundleCreateRequest : AsyncOperation
@@ -166,12 +167,11 @@ namespace UnityEngine
     // Reads local bundle files only (file:// or a plain path).
     public sealed class WWW
     {
-        WWW(string url)
+        public WWW(string url)
         {
             assetBundle = AssetBundle.Open(url.StartsWith("file://") ? url.Substring(7) : url);
             if (assetBundle is null) error = "Cannot load AssetBundle: " + url;
         }
-        public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
         public static WWW LoadFromCacheOrDownload(string url, Hash128 hash) { return new WWW(url); }
         public AssetBundle assetBundle { get; private set; }
         public string error { get; private set; }
