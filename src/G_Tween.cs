@@ -22,6 +22,8 @@ public class G_Tween : MonoBehaviour
 		tweenAlpha.enabled = true;
 		tweenAlpha.from = 0;
 		tweenAlpha.to = 1;
+		// A fade-out's OnFinished would otherwise hide the target (or the current one) at the end.
+		tweenAlpha.onFinished.Clear ();
 		tweenAlpha.ResetToBeginning ();
 		tweenAlpha.duration = duration;
 		tweenAlpha.PlayForward ();

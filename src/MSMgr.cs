@@ -111,6 +111,11 @@ public class MSMgr : G_MonoSingleton<MSMgr>
     int m_iConnectWaitingCnt = 0;
 
     /// <summary>
+    /// Starts whose increment has not been made yet.
+    /// </summary>
+    int m_iConnectWaitingPending = 0;
+
+    /// <summary>
     /// 仅仅用于网络之外的费线程调用的
     /// </summary>
     private bool StartConnectWaitingEnd = false;
@@ -517,11 +522,12 @@ public class MSMgr : G_MonoSingleton<MSMgr>
 
     /// <summary>
     /// Raises the count one frame after the start and stamps the time. Stopping it by name cancels
-    /// any increment not yet made.
+    /// every increment not yet made.
     /// </summary>
     private IEnumerator ConnectWaitingCroutine()
     {
         yield return null;
+        this.m_iConnectWaitingPending--;
         this.m_iConnectWaitingCnt++;
         this.m_fLastConnectWaitingTime = Time.realtimeSinceStartup;
     }
@@ -531,6 +537,7 @@ public class MSMgr : G_MonoSingleton<MSMgr>
     /// </summary>
     public void ConnectWaitingStart()
     {
+        this.m_iConnectWaitingPending++;
         this.StartCoroutine("ConnectWaitingCroutine");
     }
 
@@ -540,7 +547,13 @@ public class MSMgr : G_MonoSingleton<MSMgr>
     public void ConnectWaitingEnd()
     {
         this.StopCoroutine("ConnectWaitingCroutine");
-        this.m_iConnectWaitingCnt--;
+        // The cancelled increments of the other starts still count; this end takes one away.
+        if (this.m_iConnectWaitingPending > 1)
+        {
+            this.m_fLastConnectWaitingTime = Time.realtimeSinceStartup;
+        }
+        this.m_iConnectWaitingCnt += this.m_iConnectWaitingPending - 1;
+        this.m_iConnectWaitingPending = 0;
         // An end without a matching start would push the count negative, so it is clamped at 0.
         if (this.m_iConnectWaitingCnt < 0)
         {

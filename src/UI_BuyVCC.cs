@@ -30,7 +30,7 @@ public class UI_BuyVCC : G_BaseUI
     {
         RefreshUI();
         // Reset on every show so one request can go out. ClickGetVerificationCode then sets it to
-        // the wait time and returns early until the next show.
+        // the wait time and returns early until it has run down (OnRealtimeUpdate) or the next show.
         m_fCurVerificationCodeWaitTime = 0f;
         Clear();
         G_Timer.ExecuteAfterSeconds(0f, ExecuteAfterSecondsOnTweenForTips);
@@ -47,6 +47,11 @@ public class UI_BuyVCC : G_BaseUI
     public override void ShowUI()
     {
         OnShow();
+    }
+
+    protected override void OnRealtimeUpdate(float deltaTime)
+    {
+        m_fCurVerificationCodeWaitTime -= deltaTime;
     }
 
     public void RefreshUI()

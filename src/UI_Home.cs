@@ -748,8 +748,9 @@ public class UI_Home : G_BaseUI
     }
 
     /// <summary>
-    /// The chosen tab gets the lit sprite and depth 14, and NGUI draws higher depth on top. An
-    /// index outside 0 to 2 changes nothing.
+    /// The chosen tab gets the lit sprite and depth 14, and NGUI draws higher depth on top. Tabs
+    /// to its right are turned 180 degrees about y, which mirrors them. An index outside 0 to 2
+    /// changes nothing.
     /// </summary>
     private void ResetArrowSprite(int index)
     {
@@ -757,41 +758,41 @@ public class UI_Home : G_BaseUI
         {
             case 0:
                 m_sArrowSprite1.spriteName = "PetHomeTopItem_Light";
-                m_sArrowSprite1.transform.localRotation = new Quaternion(0,0,0,0);
+                m_sArrowSprite1.transform.localRotation = Quaternion.identity;
                 m_sArrowSprite1.GetComponent<UIWidget>().depth = 14;
                 
                 m_sArrowSprite2.spriteName = "PetHomeTopItem";
-                m_sArrowSprite2.transform.localRotation = new Quaternion(0, 360, 0, 0);
+                m_sArrowSprite2.transform.localRotation = Quaternion.Euler(0, 180, 0);
                 m_sArrowSprite2.GetComponent<UIWidget>().depth = 13;
                 
                 m_sArrowSprite3.spriteName = "PetHomeTopItem";
-                m_sArrowSprite3.transform.localRotation = new Quaternion(0, 360, 0, 0);
+                m_sArrowSprite3.transform.localRotation = Quaternion.Euler(0, 180, 0);
                 m_sArrowSprite3.GetComponent<UIWidget>().depth = 12;
                 break;
             case 1:
                 m_sArrowSprite1.spriteName = "PetHomeTopItem";
-                m_sArrowSprite1.transform.localRotation = new Quaternion(0, 0, 0, 0);
+                m_sArrowSprite1.transform.localRotation = Quaternion.identity;
                 m_sArrowSprite1.GetComponent<UIWidget>().depth = 13;
                 
                 m_sArrowSprite2.spriteName = "PetHomeTopItem_Light";
-                m_sArrowSprite2.transform.localRotation = new Quaternion(0, 0, 0, 0);
+                m_sArrowSprite2.transform.localRotation = Quaternion.identity;
                 m_sArrowSprite2.GetComponent<UIWidget>().depth = 14;
                 
                 m_sArrowSprite3.spriteName = "PetHomeTopItem";
-                m_sArrowSprite3.transform.localRotation = new Quaternion(0, 360, 0, 0);
+                m_sArrowSprite3.transform.localRotation = Quaternion.Euler(0, 180, 0);
                 m_sArrowSprite3.GetComponent<UIWidget>().depth = 13;
                 break;
             case 2:
                 m_sArrowSprite1.spriteName = "PetHomeTopItem";
-                m_sArrowSprite1.transform.localRotation = new Quaternion(0, 0, 0, 0);
+                m_sArrowSprite1.transform.localRotation = Quaternion.identity;
                 m_sArrowSprite1.GetComponent<UIWidget>().depth = 12;
                 
                 m_sArrowSprite2.spriteName = "PetHomeTopItem";
-                m_sArrowSprite2.transform.localRotation = new Quaternion(0, 0, 0, 0);
+                m_sArrowSprite2.transform.localRotation = Quaternion.identity;
                 m_sArrowSprite2.GetComponent<UIWidget>().depth = 13;
                 
                 m_sArrowSprite3.spriteName = "PetHomeTopItem_Light";
-                m_sArrowSprite3.transform.localRotation = new Quaternion(0, 0, 0, 0);
+                m_sArrowSprite3.transform.localRotation = Quaternion.identity;
                 m_sArrowSprite3.GetComponent<UIWidget>().depth = 14;
                 break;
         }

@@ -190,7 +190,7 @@ public class UI_Shop : G_BaseUI
         // below.
         ResetArrowSprite(0);
         m_bArrowChange1 = !m_bArrowChange1;
-        m_sArrowSprite1.transform.localRotation = new Quaternion(0, 0, m_bArrowChange1 ? 180 : 0, 0);
+        m_sArrowSprite1.transform.localRotation = Quaternion.Euler(0, 0, m_bArrowChange1 ? 180 : 0);
         if (m_bArrowChange1)
         {
             // List.Sort is not stable, so goods with equal values may change order between clicks.
@@ -216,7 +216,7 @@ public class UI_Shop : G_BaseUI
         }
         ResetArrowSprite(1);
         m_bArrowChange2 = !m_bArrowChange2;
-        m_sArrowSprite2.transform.localRotation = new Quaternion(0, 0, m_bArrowChange2 ? 180 : 0, 0);
+        m_sArrowSprite2.transform.localRotation = Quaternion.Euler(0, 0, m_bArrowChange2 ? 180 : 0);
         if (m_bArrowChange2)
         {
             GDMgr.Instance.m_lGoods.Sort((Goods x, Goods y) => { return x.reward.CompareTo(y.reward); });
@@ -241,7 +241,7 @@ public class UI_Shop : G_BaseUI
         }
         ResetArrowSprite(2);
         m_bArrowChange3 = !m_bArrowChange3;
-        m_sArrowSprite3.transform.localRotation = new Quaternion(0, 0, m_bArrowChange3 ? 180 : 0, 0);
+        m_sArrowSprite3.transform.localRotation = Quaternion.Euler(0, 0, m_bArrowChange3 ? 180 : 0);
         if (m_bArrowChange3)
         {
             GDMgr.Instance.m_lGoods.Sort((Goods x, Goods y) => { return x.price.CompareTo(y.price); });
@@ -258,9 +258,9 @@ public class UI_Shop : G_BaseUI
         m_sArrowSprite1.spriteName = "ShopArrow_Main";
         m_sArrowSprite2.spriteName = "ShopArrow_Main";
         m_sArrowSprite3.spriteName = "ShopArrow_Main";
-        m_sArrowSprite1.transform.localRotation = new Quaternion(0, 0, 0, 0);
-        m_sArrowSprite2.transform.localRotation = new Quaternion(0, 0, 0, 0);
-        m_sArrowSprite3.transform.localRotation = new Quaternion(0, 0, 0, 0);
+        m_sArrowSprite1.transform.localRotation = Quaternion.identity;
+        m_sArrowSprite2.transform.localRotation = Quaternion.identity;
+        m_sArrowSprite3.transform.localRotation = Quaternion.identity;
         switch (index)
         {
             case 0:

@@ -13,12 +13,12 @@ public class UI_Tips : G_BaseUI
         // The first parameter is a localization key, not display text.
         m_Text.text = G_Localization.GetLocalization(uiObjParams[0].ToString());
         // When the forward letter tween finishes, it is played in reverse. When that reverse play
-        // finishes, the tip closes.
-        m_Text.GetComponent<TweenLetters>().AddOnFinished(
+        // finishes, the tip closes. Each handler replaces the one before, so neither runs twice.
+        m_Text.GetComponent<TweenLetters>().SetOnFinished(
         delegate
         {
             m_Text.GetComponent<TweenLetters>().Play(false);
-            m_Text.GetComponent<TweenLetters>().AddOnFinished(delegate
+            m_Text.GetComponent<TweenLetters>().SetOnFinished(delegate
             {
                 CloseUI();
             });

@@ -177,7 +177,7 @@ public class UI_TravelGift : G_BaseUI
 
         EventDelegate.Callback callBack = delegate
         {
-            G_MonoSingleton<G_UIMgr>.Instance().HideUI("UI_Reward");
+            G_MonoSingleton<G_UIMgr>.Instance().HideUI("UI_TravelGift");
             DestroyTween();
             // Sale type 1 marks a sale from this screen. The warehouse sets 2.
             G_MonoSingleton<G_UIMgr>.Instance().GetUI<UI_MainScreen>("UIMainScreen").m_iSellPetType = 1;

@@ -67,7 +67,7 @@ public class WarehouseItem : MonoBehaviour
             TweenRotation tr = m_uPetSprite.GetComponent<TweenRotation>();
             tr.enabled = false;
 
-            m_uPetSprite.transform.localRotation = new Quaternion(0, 0, 0, 0);
+            m_uPetSprite.transform.localRotation = Quaternion.identity;
             TweenAlpha ta = m_uPetSprite.GetComponent<TweenAlpha>();
             // Alpha (0.5–1) and scale (0.9–1) share one random duration so the pulse stays in
             // step.

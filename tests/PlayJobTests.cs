@@ -100,6 +100,7 @@ public class PlayJobTests
         }
         Assert.StartsWith("小牛,小羊,", Sort("CultureNums")); // descending first
         Assert.Equal("ShopArrow_Press", Sprite("UI_Shop/m_sArrowSprite1"));
+        Assert.Equal(1f, Scenes.Find("UI_Shop/m_sArrowSprite1").transform.localRotation.w); // arrow unturned
         Assert.Equal("小牛,小羊,小猪,小鸡", Sort("FinalPrice"));
         Sort("BuyPrice");
         Assert.Equal("小鸡,小猪,小羊,小牛", Sort("BuyPrice"));
@@ -289,6 +290,11 @@ public class PlayJobTests
         Run("click UI_TravelAlbum.ClicktShareImage");
         TextTip("感谢您的分享:)");
         Assert.True(File.Exists(shot));
+
+        G_UIMgr.Instance().ShowUI("UI_TravelGift"); // receive closes the gift screen
+        Up("UI_TravelGift");
+        Run("click UI_TravelGift.ClickReceive");
+        Until(() => !Shown("UI_TravelGift"));
     }
 
     [Fact]

@@ -20,6 +20,7 @@ public class UiJobTests
         Until(() => letters.direction < 0);
         Assert.True(Shown("UI_Tips"));
         Until(() => !Shown("UI_Tips"));
+        Assert.False(letters.enabled); // not played again on closing
 
         // Panel tip with one button: yes alone, centred; no closes without running the action.
         string got = null;
@@ -155,6 +156,14 @@ public class UiJobTests
         var cloud = main.transform.Find("EffectCloud");
         cloud.GetComponent<UIC_Cloud>().ResetEffectCloud(2);
         Until(() => cloud.GetComponent<UITexture>().mainTexture?.name == "Cloud3_3");
+
+        // Talking again while the talk fades out: the fade-in leaves it shown.
+        Time.timeScale = 0; // no talk of its own meanwhile
+        pet.Talk();
+        pet.Clear();
+        pet.Talk();
+        Wait(1);
+        Assert.True(pet.petTalk.gameObject.activeSelf);
     }
 
     [Fact]

@@ -451,6 +451,9 @@ namespace Pat_Game
                 case 0:
                     StartMainThreadHandle(MainThreadHandleType.SellSuccess, string.Empty);                    
                     break;
+                default:
+                    StartMainThreadHandle(MainThreadHandleType.Tips, tempErrMsg);
+                    break;
             }
         }
 
