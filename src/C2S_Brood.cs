@@ -1,4 +1,4 @@
-using G_LitJson;
+using LitJson;
 
 /// <summary>
 /// Produces {"C2S_Brood":{"EggId":eggId}}. Repeated calls on one instance return the same object.

@@ -1,4 +1,4 @@
-using G_LitJson;
+using LitJson;
 
 /// <summary>
 /// Produces {"C2S_Buy":{"PetType","SmsCode","NoPassword"}}, where PetType is an integer. Repeated

@@ -1,4 +1,4 @@
-using G_LitJson;
+using LitJson;
 
 /// <summary>
 /// Produces {"C2S_Feed":{"PetId","SmsCode","NoPassword"}}. Repeated calls on one instance overwrite

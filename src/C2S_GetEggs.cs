@@ -1,4 +1,4 @@
-using G_LitJson;
+using LitJson;
 
 /// <summary>
 /// Produces {"C2S_GetEggs":{}}. The request carries an empty body.

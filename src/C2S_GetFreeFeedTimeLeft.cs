@@ -1,4 +1,4 @@
-using G_LitJson;
+using LitJson;
 
 /// <summary>
 /// Produces {"C2S_GetFreeFeedTimeLeft":{"PetId":petId}}. Repeated calls on one instance return the

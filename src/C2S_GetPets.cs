@@ -1,4 +1,4 @@
-using G_LitJson;
+using LitJson;
 
 /// <summary>
 /// Produces {"C2S_GetPets":{"State":state}}. Repeated calls on one instance overwrite and return

@@ -1,4 +1,4 @@
-using G_LitJson;
+using LitJson;
 
 /// <summary>
 /// Produces {"C2S_Login":{...}}: a token login {"Phone","Token","Lang"} or a password login

@@ -1,4 +1,4 @@
-using G_LitJson;
+using LitJson;
 
 /// <summary>
 /// Produces {"C2S_Register":{"MobileCode","Phone","Password","SmsCode","InvitationCode","Lang"}}.

@@ -1,3 +1,5 @@
+using LitJson;
+
 //出售
 public class C2S_Sell
 {

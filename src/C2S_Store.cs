@@ -1,3 +1,5 @@
+using LitJson;
+
 //存仓
 public class C2S_Store
 {

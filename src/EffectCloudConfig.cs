@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using G_Engine;
-using G_LitJson;
+using LitJson;
 
 /// <summary>
 /// 云特效配置: the frames of one cloud animation.

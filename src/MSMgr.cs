@@ -4,7 +4,7 @@ using System.Text;
 using System;
 using UnityEngine;
 using G_Engine;
-using G_LitJson;
+using LitJson;
 using cn.sharesdk.unity3d;
 using WebSocketSharp;//WebSocket使用
 

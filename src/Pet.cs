@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using G_LitJson;
+using LitJson;
 
 public class Pet
 {

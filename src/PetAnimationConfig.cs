@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using G_Engine;
-using G_LitJson;
+using LitJson;
 
 /// <summary>
 /// One frame of a texture animation: the texture name and how long it shows, in seconds.

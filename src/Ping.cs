@@ -1,4 +1,4 @@
-using G_LitJson;
+using LitJson;
 
 /// <summary>
 /// Builds {"Ping":{}}. The same JsonData instance is returned on every call.

@@ -1,4 +1,4 @@
-using G_LitJson;
+using LitJson;
 
 /// <summary>
 /// OnMessage only forwards this as NetRecEventForDisconnectConnect and leaves the socket itself

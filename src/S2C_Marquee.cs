@@ -1,4 +1,4 @@
-using G_LitJson;
+using LitJson;
 
 /// <summary>
 /// msgName is the key OnMessage forwards as NetRecEventForRefreshNotifyTips.

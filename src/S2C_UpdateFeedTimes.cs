@@ -1,4 +1,4 @@
-using G_LitJson;
+using LitJson;
 using G_Engine;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using G_LitJson;
+using LitJson;
 using UnityEngine;
 
 public class Server

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using G_Engine;
-using G_LitJson;
+using LitJson;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using G_Engine;
-using G_LitJson;
+using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using G_LitJson;
+using LitJson;
 using System;
 namespace G_Engine
 {

@@ -5,7 +5,7 @@ using System.Text;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using UnityEngine.Networking;
-using G_LitJson;
+using LitJson;
 
 
 namespace G_Engine

@@ -1,3 +1,5 @@
+using LitJson;
+
 namespace G_Engine
 {
     /// <summary>

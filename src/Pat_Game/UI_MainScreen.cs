@@ -4,7 +4,7 @@ using G_Engine;
 using UnityEngine;
 using WebSocketSharp;
 using com.analysdk.unity3d;
-using G_LitJson;
+using LitJson;
 
 namespace Pat_Game
 {

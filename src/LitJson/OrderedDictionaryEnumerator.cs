@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 
-namespace G_LitJson
+namespace LitJson
 {
     /// <summary>
     /// Wraps a generic key/value enumerator so non-generic IDictionary callers receive
