@@ -140,8 +140,7 @@ namespace G_Engine
         /// </summary>
         protected Texture GABTexture(string textureName)
         {
-            Texture tmpTexture = GDMgr.Instance.m_aAssetBundle.LoadAssetAsync<Texture>(textureName).asset as Texture;
-            return tmpTexture;
+            return GDMgr.Instance.m_aAssetBundle.LoadAssetAsync<Texture>(textureName).asset as Texture;
         }
 
         /// <summary>
@@ -1398,8 +1397,7 @@ namespace G_Engine
         protected void ShopSendBrood(string eggId)
         {
             // G_UIMgr must return UI_Shop. The shop closes before the hatch request goes out.
-            UI_Shop tmpShopUI = G_MonoSingleton<G_UIMgr>.Instance().GetUI<UI_Shop>("UI_Shop");
-            tmpShopUI.ClickClose();
+            G_MonoSingleton<G_UIMgr>.Instance().GetUI<UI_Shop>("UI_Shop").ClickClose();
 
             SendBrood(eggId);
         }

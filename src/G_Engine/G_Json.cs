@@ -228,9 +228,7 @@ namespace G_Engine
             {
                 // Going through the text form lets int, long and double values all parse. A
                 // non-numeric string throws FormatException.
-                string ss = data[key].ToString();
-                float abc = float.Parse(ss);
-                return abc;
+                return float.Parse(data[key].ToString());
             }
             return 0;
         }
