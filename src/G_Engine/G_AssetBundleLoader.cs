@@ -63,11 +63,11 @@ namespace G_Engine
                  一个就是打包时生成的“依赖描述文件”，其名与包名一样。
                提取依赖描述文件正是使用到了之前方法LoadAsset
             */
-            AssetBundle mAssetBundle = manifestWWW.assetBundle;
-            AssetBundleManifest manifest = (AssetBundleManifest)mAssetBundle.LoadAsset("AssetBundleManifest");
+            AssetBundle manifestBundle = manifestWWW.assetBundle;
+            AssetBundleManifest manifest = (AssetBundleManifest)manifestBundle.LoadAsset("AssetBundleManifest");
             // Passing false releases the manifest bundle but keeps the manifest object loaded from
             // it usable.
-            mAssetBundle.Unload(false);
+            manifestBundle.Unload(false);
 
             /**取出依赖数组，扫描依赖数组，加载完所有依赖包之前，资源包无法使用。要获取一个package的
                  依赖关系，我们通过依赖描述文件中的函数GetAllDependencies和GetDirectDependencies。前者

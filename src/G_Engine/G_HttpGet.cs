@@ -11,16 +11,16 @@ namespace G_Engine
         /// </summary>
         public static string GetData(string strParams, Dictionary<string, string> data)
         {
-            StringBuilder siteall = new StringBuilder();
-            siteall.Append("?");
+            StringBuilder query = new StringBuilder();
+            query.Append("?");
             foreach (KeyValuePair<string, string> keyValuePair in data)
             {
-                siteall.Append(strParams + "[" + keyValuePair.Key + "]=" + keyValuePair.Value + "&");
+                query.Append(strParams + "[" + keyValuePair.Key + "]=" + keyValuePair.Value + "&");
             }
             // Drops the trailing "&". With an empty dictionary this removes the "?" instead,
             // giving "".
-            siteall.Remove(siteall.Length - 1, 1);
-            return siteall.ToString();
+            query.Remove(query.Length - 1, 1);
+            return query.ToString();
         }
 
         /// <summary>
@@ -44,14 +44,14 @@ namespace G_Engine
         /// </summary>
         public static string GetData(Dictionary<string, string> data)
         {
-            StringBuilder siteall = new StringBuilder();
-            siteall.Append("?");
+            StringBuilder query = new StringBuilder();
+            query.Append("?");
             foreach (KeyValuePair<string, string> keyValuePair in data)
             {
-                siteall.Append(keyValuePair.Key + "=" + keyValuePair.Value + "&");
+                query.Append(keyValuePair.Key + "=" + keyValuePair.Value + "&");
             }
-            siteall.Remove(siteall.Length - 1, 1);
-            return siteall.ToString();
+            query.Remove(query.Length - 1, 1);
+            return query.ToString();
         }
 
         /// <summary>

@@ -78,15 +78,15 @@ namespace G_Engine
         /// 发送Http Post请求，不阻塞
         /// </summary>
         /// <param name="url">URL地址</param>
-        /// <param name="bytesPostData">请求数据</param>
+        /// <param name="postDataStr">请求数据</param>
         /// <param name="callback">回调</param>
-        public void SendHttpPost (string url, string bytesPostData, Action<string> callback)
+        public void SendHttpPost (string url, string postDataStr, Action<string> callback)
         {
             // The string body is encoded with m_Encoding (UTF-8) before sending. For example, "{}"
             // becomes 2 bytes.
-            SendHttpPost (url, m_Encoding.GetBytes (bytesPostData), callback);
+            SendHttpPost (url, m_Encoding.GetBytes (postDataStr), callback);
         }
-        public void SendHttpPost (string url, byte[] postDataStr, Action<string> callback)
+        public void SendHttpPost (string url, byte[] bytesPostData, Action<string> callback)
         {
             try {
                 HttpWebRequest httpWebRequest = GetWebRequest (url);
@@ -99,14 +99,14 @@ namespace G_Engine
                 httpWebRequest.ContentType = "application/json";
                 // ContentLength must equal the bytes written to the request stream below. The
                 // whole array is written in one call.
-                httpWebRequest.ContentLength = postDataStr.Length;// 请求Body长度
+                httpWebRequest.ContentLength = bytesPostData.Length;// 请求Body长度
                 httpWebRequest.Accept = "application/vnd.twitchtv.v3+json";
                 httpWebRequest.Headers.Add( "Access-Control-Allow-Origin", "*");
                 httpWebRequest.Headers.Add("deviceId", UnityEngine.SystemInfo.deviceUniqueIdentifier);
                 // The request stream is written and closed before GetResponse is called in the
                 // response step.
                 using (Stream stream = httpWebRequest.GetRequestStream ())
-                    stream.Write (postDataStr, 0, postDataStr.Length);
+                    stream.Write (bytesPostData, 0, bytesPostData.Length);
 
                 GetResponseStreamByHttpWebRequest (httpWebRequest, callback, cookieContainer);
             }
@@ -142,15 +142,15 @@ namespace G_Engine
         /// <param name="callback">回调</param>
         private void GetResponseStreamByHttpWebRequest (HttpWebRequest request, Action<string> callback, CookieContainer cookie = null)
         {
-            Stream result = null;
+            Stream responseStream = null;
             StreamReader sr = null;
             string sr_Content = null;
             try {
-                HttpWebResponse r = request.GetResponse () as HttpWebResponse;
+                HttpWebResponse response = request.GetResponse () as HttpWebResponse;
                 if (cookie != null)
-                    r.Cookies = cookie.GetCookies (r.ResponseUri);
-                result = r.GetResponseStream ();
-                sr = new StreamReader (result, m_Encoding);
+                    response.Cookies = cookie.GetCookies (response.ResponseUri);
+                responseStream = response.GetResponseStream ();
+                sr = new StreamReader (responseStream, m_Encoding);
                 sr_Content = sr.ReadToEnd ();
             }
             catch (WebException wex) {
@@ -158,8 +158,8 @@ namespace G_Engine
                 // body, so the callback gets the server's text. Other WebException statuses leave
                 // the content null.
                 if (wex.Status == WebExceptionStatus.ProtocolError) {
-                    result = ((HttpWebResponse)wex.Response).GetResponseStream ();
-                    sr = new StreamReader (result, m_Encoding);
+                    responseStream = ((HttpWebResponse)wex.Response).GetResponseStream ();
+                    sr = new StreamReader (responseStream, m_Encoding);
                     sr_Content = sr.ReadToEnd ();
                 }
             }
@@ -168,8 +168,8 @@ namespace G_Engine
                 // after cleanup.
                 if (sr != null)
                     sr.Close ();
-                if (result != null)
-                    result.Close ();
+                if (responseStream != null)
+                    responseStream.Close ();
             }
             if (callback != null)
                 callback (sr_Content);

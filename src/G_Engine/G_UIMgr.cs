@@ -239,37 +239,37 @@ namespace G_Engine
                 return;
             }
 
-            var go1 = Instantiate(prefab);
+            var uiObject = Instantiate(prefab);
             if (uiRoot != null)
             {
                 // Setting parent keeps the world position, so local position and scale are reset
                 // to put the panel at the root's origin at unit scale.
-                go1.transform.parent = uiRoot;
-                go1.transform.localPosition = Vector3.zero;
-                go1.transform.localScale = Vector3.one;
+                uiObject.transform.parent = uiRoot;
+                uiObject.transform.localPosition = Vector3.zero;
+                uiObject.transform.localScale = Vector3.one;
             }
             // An inactive instance is still registered and still gets OpenUI below.
-            go1.SetActive(isOpen);
+            uiObject.SetActive(isOpen);
             // 名字
             if (string.IsNullOrEmpty(gameObjectName))
             {
                 // Instantiate names the copy with a "(Clone)" suffix. Renaming it lets later
                 // lookups by name find the instance.
-                go1.name = prefab.name;
+                uiObject.name = prefab.name;
             }
             else
             {
-                go1.name = gameObjectName;
+                uiObject.name = gameObjectName;
             }
 
 
             // Registered before OpenUI runs, so the panel can already be found by name from inside
             // its own OpenUI.
-            m_OpenedUIsList.Add(go1);
-            var ui1 = go1.GetComponent<G_BaseUI>();
-            if (ui1 != null)
+            m_OpenedUIsList.Add(uiObject);
+            var baseUI = uiObject.GetComponent<G_BaseUI>();
+            if (baseUI != null)
             {
-                ui1.OpenUI(uiParams);
+                baseUI.OpenUI(uiParams);
             }
 
 
