@@ -494,8 +494,8 @@ public class MSMgr : G_MonoSingleton<MSMgr>
     public bool SendTokenLoginData()
     {
         //没有存储手机号或凭据时不发送
-        if (WebSocketSharp.Ext.IsNullOrEmpty(MSMgr.m_PlayerData.PhoneNumber)
-            || WebSocketSharp.Ext.IsNullOrEmpty(MSMgr.m_PlayerData.GameToken))
+        if (MSMgr.m_PlayerData.PhoneNumber.IsNullOrEmpty()
+            || MSMgr.m_PlayerData.GameToken.IsNullOrEmpty())
         {
             // Nothing is sent, and false is returned, when the phone number or token is null or
             // empty.

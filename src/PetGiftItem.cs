@@ -30,7 +30,7 @@ public class PetGiftItem : MonoBehaviour
         Debug.Log("GiftItem GiftItem GiftItem");
         // Each click flips the discard button on or off.
         m_bDiscardChange = !m_bDiscardChange;
-        m_uDiscardButton.gameObject.SetActive(m_bDiscardChange ? true : false);
+        m_uDiscardButton.gameObject.SetActive(m_bDiscardChange);
     }
 
     public void ClickDiscard()

@@ -50,7 +50,7 @@ public class ShopItem : MonoBehaviour {
         ts.duration = index * 0.1f + 0.3f;
 
         string curUnitName = GDMgr.Instance.GetCCN();
-        m_uPetHot.gameObject.SetActive(isHot ? true : false);
+        m_uPetHot.gameObject.SetActive(isHot);
         m_uPetSprite.spriteName = petSpriteName;
         m_uPetName.text = petName;
         m_uPetCultureNums.text = petCultureNum;

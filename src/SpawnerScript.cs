@@ -44,7 +44,7 @@ public class SpawnerScript : MonoBehaviour
         if (GameStateManager.GameState == GameState.Playing)
         {
             float yPositionUpper = Random.Range(-0.5f, 1f);
-            GameObject Pipes = Instantiate(SpawnObject, transform.position + new Vector3(0f, yPositionUpper, 0), Quaternion.identity) as GameObject;
+            Instantiate(SpawnObject, transform.position + new Vector3(0f, yPositionUpper, 0), Quaternion.identity);
         }
 
         // Each gap falls between timeMin and timeMax. For example, mode 3 gives 0.8 to 1.0

@@ -474,14 +474,14 @@ public class UI_Account : G_BaseUI
         switch (num2)
         {
             case 1:
-                pigTP.from = new Vector3(540f + pigPosOffset, (float)(-pigY), 0f);
-                pigTP.to = new Vector3(-540f + pigPosOffset - pigPosOffset, (float)(-pigY), 0f);
+                pigTP.from = new Vector3(540f + pigPosOffset, -pigY, 0f);
+                pigTP.to = new Vector3(-540f + pigPosOffset - pigPosOffset, -pigY, 0f);
                 pigTP.duration = duration;
                 pigGo.transform.localRotation = new Quaternion(0f, 180f, 0f, 0f);
                 break;
             case 2:
-                pigTP.from = new Vector3(-540f - pigPosOffset, (float)(-pigY), 0f);
-                pigTP.to = new Vector3(540f, (float)(-pigY), 0f);
+                pigTP.from = new Vector3(-540f - pigPosOffset, -pigY, 0f);
+                pigTP.to = new Vector3(540f, -pigY, 0f);
                 pigTP.duration = duration;
                 pigGo.transform.localRotation = new Quaternion(0f, 0f, 0f, 0f);
                 break;

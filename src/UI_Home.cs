@@ -443,13 +443,13 @@ public class UI_Home : G_BaseUI
 			// Index 0 reuses the template itself, and later entries are clones of it.
 			if (i > 0)
 			{
-				uGameObject = Instantiate(m_aItem.gameObject) as GameObject;
+				uGameObject = Instantiate(m_aItem.gameObject);
 			}
 
 			m_uGrid.AddChild(uGameObject.transform);
 			uGameObject.transform.localScale = Vector3.one;
 			// The name carries the list index that the click handlers parse back.
-			uGameObject.transform.gameObject.name = "Item" + i;
+			uGameObject.name = "Item" + i;
 
             uGameObject.GetComponent<PetHomeItem>().RefreshData(
                 GetPetHomeBg(tTempItem.petType),
@@ -483,12 +483,12 @@ public class UI_Home : G_BaseUI
 
 			if (i > 0)
 			{
-				uGameObject = Instantiate(m_aGiftItem.gameObject) as GameObject;
+				uGameObject = Instantiate(m_aGiftItem.gameObject);
 			}
 
 			m_uGiftGrid.AddChild(uGameObject.transform);
 			uGameObject.transform.localScale = Vector3.one;
-			uGameObject.transform.gameObject.name = "Item" + i;
+			uGameObject.name = "Item" + i;
 
 			uGameObject.GetComponent<PetGiftItem>().RefreshData(
                 tTempItem.petGiftType,
@@ -638,7 +638,7 @@ public class UI_Home : G_BaseUI
 		int index = int.Parse(gameObject.name.Substring(4));
         // This screen starts closing first, and UI_TravelGift opens 0.5 s later.
         ClickClose();
-        G_Timer.ExecuteAfterSeconds(0.5f, new G_VoidDelegate.WithVoid(ShowTravelGift));
+        G_Timer.ExecuteAfterSeconds(0.5f, ShowTravelGift);
     }
 
     private void ShowTravelGift()

@@ -31,7 +31,7 @@ public class UI_Setting : G_BaseUI
         HideUI();
 
         // Any stored value other than "0" counts as music on.
-        m_bMusicChange = MSMgr.m_PlayerData.OpenMusic.Equals("0") ? false : true;
+        m_bMusicChange = !MSMgr.m_PlayerData.OpenMusic.Equals("0");
         // The sprite position mirrors the flag: x = -110 means on and x = 14 means off. It must be
         // moved together with m_bMusicChange.
         m_sMusicSprite.transform.localPosition = m_bMusicChange ? m_vMusicSpriteMovePos : m_vMusicSpriteInitPos;

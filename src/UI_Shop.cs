@@ -59,7 +59,7 @@ public class UI_Shop : G_BaseUI
 
         Rrefresh();
         // This is the confirm callback later passed to the tips panel by ClickShopItem.
-        m_aYesAction = new Action<string>(SendBugGoods);
+        m_aYesAction = SendBugGoods;
         HideUI();
     }
 
@@ -137,7 +137,7 @@ public class UI_Shop : G_BaseUI
     private bool CanClick()
     {
         // Sorting is accepted only when the last grid child's local x is exactly 0.
-        return m_uGrid.GetChild(m_uGrid.transform.childCount - 1).GetComponent<ShopItem>().transform.localPosition.x == 0 ? true : false;
+        return m_uGrid.GetChild(m_uGrid.transform.childCount - 1).GetComponent<ShopItem>().transform.localPosition.x == 0;
     }
 
     public void ClickGoWarehouse()

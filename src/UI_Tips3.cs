@@ -47,7 +47,7 @@ public class UI_Tips3 : G_BaseUI
         }
         else
         {
-            m_uYesSprite.gameObject.SetActive(true); ;
+            m_uYesSprite.gameObject.SetActive(true);
             m_uNoSprite.gameObject.SetActive(false);
             m_uYesSprite.transform.localPosition = m_vYesSpriteMovePos;
         }

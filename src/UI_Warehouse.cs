@@ -102,14 +102,14 @@ public class UI_Warehouse : G_BaseUI
                 // Row 0 reuses the template itself, so only later rows are instantiated.
                 if (i > 0)
                 {
-                    go = Instantiate(m_aItem.gameObject) as GameObject;
+                    go = Instantiate(m_aItem.gameObject);
                 }
 
                 m_uGrid.AddChild(go.transform);
                 go.transform.localScale = Vector3.one;
                 // The "Item"+i name is what ClickWarehouseItem parses and what OnDisable looks
                 // for.
-                go.transform.gameObject.name = "Item" + i;
+                go.name = "Item" + i;
                 // The "蛋" label is what WarehouseItem compares to choose the egg animation.
                 go.GetComponent<WarehouseItem>().RefreshData("蛋", GetPetEgg(data.petType), data.name, GetPetEggRotationRange(data.petType),"孵化");
             }
@@ -134,12 +134,12 @@ public class UI_Warehouse : G_BaseUI
             GameObject go = m_aItem.gameObject;
             if (i > 0)
             {
-                go = Instantiate(m_aItem.gameObject) as GameObject;
+                go = Instantiate(m_aItem.gameObject);
             }
 
             m_uGrid.AddChild(go.transform);
             go.transform.localScale = Vector3.one;
-            go.transform.gameObject.name = "Item" + i;
+            go.name = "Item" + i;
             go.GetComponent<WarehouseItem>().RefreshData("宠", GetPetSell(data.petType), data.name, 0, "出售");
         }
     }
