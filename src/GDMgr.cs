@@ -72,10 +72,10 @@ public class GDMgr
     /// Any other number falls back to "SWC". A non-numeric stored value makes int.Parse throw.
     /// </summary>
     public string GetCCN() {
-        switch (int.Parse(MSMgr.m_PlayerData.CurCoinType)) {
-            case 0:
+        switch ((CoinType)int.Parse(MSMgr.m_PlayerData.CurCoinType)) {
+            case CoinType.CT_SWC:
                 return "SWC";
-            case 1:
+            case CoinType.CT_ABA:
                 return "ABA";
             default:
                 return "SWC";

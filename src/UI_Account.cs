@@ -11,7 +11,7 @@ using UnityEngine.SceneManagement;
 public class UI_Account : G_BaseUI
 {
     /// <summary>
-    /// The click handlers compare these as raw ints: Register is 1 and Login is 2.
+    /// RefreshUI takes these as ints: Register is 1 and Login is 2.
     /// </summary>
     enum UIType
     {
@@ -232,12 +232,12 @@ public class UI_Account : G_BaseUI
     /// </summary>
     public void ClickChangeSend()
     {
-        switch ((int)m_uCurUIType)
+        switch (m_uCurUIType)
         {
-            case 1:
+            case UIType.Register:
                 ClickGameA();
                 break;
-            case 2:
+            case UIType.Login:
                 ClickGameD();
                 break;
         }
@@ -245,24 +245,24 @@ public class UI_Account : G_BaseUI
     
     public void ClickChangeSend22()
     {
-        switch ((int)m_uCurUIType)
+        switch (m_uCurUIType)
         {
-            case 1:
+            case UIType.Register:
                 ClickGameB();
                 break;
-            case 2:
+            case UIType.Login:
                 break;
         }
     }
     
     public void ClickChangeSend33()
     {
-        switch ((int)m_uCurUIType)
+        switch (m_uCurUIType)
         {
-            case 1:
+            case UIType.Register:
                 ClickGameC();
                 break;
-            case 2:
+            case UIType.Login:
                 break;
         }
     }
@@ -297,12 +297,12 @@ public class UI_Account : G_BaseUI
         // Clear keeps the phone number, so it is emptied here separately when switching layouts.
         Clear();
         m_uPhoneNumber.value = string.Empty;
-        switch ((int)m_uCurUIType)
+        switch (m_uCurUIType)
         {
-            case 1:
+            case UIType.Register:
                 RefreshUI((int) UIType.Login);
                 break;
-            case 2:
+            case UIType.Login:
                 RefreshUI((int) UIType.Register);
                 break;
         }
@@ -424,8 +424,7 @@ public class UI_Account : G_BaseUI
             }
             go.transform.SetParent(m_uEffectPig.transform.parent);
             go.transform.localPosition = m_uEffectPig.transform.localPosition;
-            float num = 1f;
-            go.transform.localScale = new Vector3(num, num, num);
+            go.transform.localScale = Vector3.one;
             go.GetComponent<UIWidget>().depth = 0;
             go.name = "pig" + i;
             TweenPosition tp = go.GetComponent<TweenPosition>();

@@ -33,7 +33,7 @@ public class UI_Agreement : G_BaseUI
     {
         RefreshUI();
 
-        G_Timer.ExecuteAfterSeconds(0.0f, ExecuteAfterSecondsOnTween);
+        G_Timer.ExecuteAfterSeconds(TweenReadyTime, ExecuteAfterSecondsOnTween);
     }
 
     public override void ShowUI()

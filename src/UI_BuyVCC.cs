@@ -33,7 +33,7 @@ public class UI_BuyVCC : G_BaseUI
         // the wait time and returns early until it has run down (OnRealtimeUpdate) or the next show.
         m_fCurVerificationCodeWaitTime = 0f;
         Clear();
-        G_Timer.ExecuteAfterSeconds(0f, ExecuteAfterSecondsOnTweenForTips);
+        G_Timer.ExecuteAfterSeconds(TweenReadyTime, ExecuteAfterSecondsOnTweenForTips);
     }
 
     protected override void ExecuteAfterSecondsOnTween(GameObject tweenObject, TweenType tweenType)

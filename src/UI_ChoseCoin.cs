@@ -31,7 +31,7 @@ public class UI_ChoseCoin : G_BaseUI
     protected override void OnShow()
     {
         RefreshUI();
-        G_Timer.ExecuteAfterSeconds(0f, ExecuteAfterSecondsOnTweenForTips);
+        G_Timer.ExecuteAfterSeconds(TweenReadyTime, ExecuteAfterSecondsOnTweenForTips);
     }
 
     public override void ShowUI()

@@ -727,7 +727,7 @@ public class UI_Home : G_BaseUI
     {
         // Wraps around: going right from page 2 gives page 0.
         m_iBottomPointIndex++;
-        if (m_iBottomPointIndex == 3)
+        if (m_iBottomPointIndex == BottomPointMaxNums)
         {
             m_iBottomPointIndex = 0;
         }

@@ -37,7 +37,7 @@ public class UI_HomeState : G_BaseUI
         RefreshUI();
         // The popup's show tween starts from the timer rather than inline, after RefreshUI has
         // filled in the text and texture.
-        G_Timer.ExecuteAfterSeconds(0, ExecuteAfterSecondsOnTweenForTips);
+        G_Timer.ExecuteAfterSeconds(TweenReadyTime, ExecuteAfterSecondsOnTweenForTips);
     }
 
 	public override void ShowUI()

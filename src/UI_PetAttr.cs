@@ -20,7 +20,7 @@ public class UI_PetAttr : G_BaseUI
     protected override void OnShow()
     {
         RefreshUI();
-        G_Timer.ExecuteAfterSeconds(0, (ExecuteAfterSecondsOnTweenForTips));
+        G_Timer.ExecuteAfterSeconds(TweenReadyTime, ExecuteAfterSecondsOnTweenForTips);
     }
 
     public override void ShowUI()

@@ -20,7 +20,7 @@ public class UI_Recharge : G_BaseUI
     {
         // The image load is not started here. This flag hands it to the next realtime update.
         CanRefreshUI = true;
-        G_Timer.ExecuteAfterSeconds(0, (ExecuteAfterSecondsOnTweenForTips));
+        G_Timer.ExecuteAfterSeconds(TweenReadyTime, ExecuteAfterSecondsOnTweenForTips);
     }
 
     public override void ShowUI()

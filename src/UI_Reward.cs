@@ -21,7 +21,7 @@ public class UI_Reward : G_BaseUI {
     protected override void OnShow()
     {
         RefreshUI();
-        G_Timer.ExecuteAfterSeconds(0, (ExecuteAfterSecondsOnTweenForTips));
+        G_Timer.ExecuteAfterSeconds(TweenReadyTime, ExecuteAfterSecondsOnTweenForTips);
     }
 
     public override void ShowUI()

@@ -26,7 +26,7 @@ public class UI_Share : G_BaseUI
     protected override void OnShow()
     {
         RefreshUI();
-        G_Timer.ExecuteAfterSeconds(0, (ExecuteAfterSecondsOnTween));
+        G_Timer.ExecuteAfterSeconds(TweenReadyTime, ExecuteAfterSecondsOnTween);
     }
 
     public override void ShowUI()

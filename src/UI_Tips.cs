@@ -61,7 +61,7 @@ public class UI_Tips2 : G_BaseUI
             m_uYesSprite.transform.localPosition = m_vYesSpriteMovePos;
         }
 
-        G_Timer.ExecuteAfterSeconds(0, (ExecuteAfterSecondsOnTween));
+        G_Timer.ExecuteAfterSeconds(TweenReadyTime, ExecuteAfterSecondsOnTween);
     }
     public void ClickYes()
     {

@@ -53,7 +53,7 @@ public class UI_Tips3 : G_BaseUI
         }
 
 
-        G_Timer.ExecuteAfterSeconds(0, ExecuteAfterSecondsOnTween);
+        G_Timer.ExecuteAfterSeconds(TweenReadyTime, ExecuteAfterSecondsOnTween);
     }
 
     /// <summary>

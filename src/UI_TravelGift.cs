@@ -46,7 +46,7 @@ public class UI_TravelGift : G_BaseUI
         // Reassigned on every show, so the second page reads the same list as the first.
         GDMgr.Instance.m_TravelGifts = m_TravelGiftLocalDatas;
         RefreshUI();
-        G_Timer.ExecuteAfterSeconds(0, ExecuteAfterSecondsOnTweenForTips);
+        G_Timer.ExecuteAfterSeconds(TweenReadyTime, ExecuteAfterSecondsOnTweenForTips);
     }
 
     public override void ShowUI()
@@ -113,7 +113,7 @@ public class UI_TravelGift : G_BaseUI
                 TravelGifts[4].gameObject.SetActive(false);
                 m_iPageNumsIndex = 0;
                 break;
-            case 5:
+            case PageMaxNums:
                 for (int i = 0; i < PageMaxNums; i++)
                 {
                     var gift = gifts[m_iPageNumsIndex * PageMaxNums + i];

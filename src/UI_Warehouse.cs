@@ -56,7 +56,7 @@ public class UI_Warehouse : G_BaseUI
         //切换为蛋按钮选择时刷新
         ClickEgg();
         // Opening always starts on the egg tab.
-        G_Timer.ExecuteAfterSeconds(0, ExecuteAfterSecondsOnTween);
+        G_Timer.ExecuteAfterSeconds(TweenReadyTime, ExecuteAfterSecondsOnTween);
     }
 
     public override void ShowUI()

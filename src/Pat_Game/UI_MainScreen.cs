@@ -950,7 +950,7 @@ namespace Pat_Game
 
             InitEffect();
 
-            G_Timer.ExecuteAfterSeconds(0f, ExecuteAfterSecondsOnTween);
+            G_Timer.ExecuteAfterSeconds(TweenReadyTime, ExecuteAfterSecondsOnTween);
         }
 
         void HideUIAccount()
@@ -1255,7 +1255,7 @@ namespace Pat_Game
                         // to its end x. With maxFeedTimes 100 this is 57 / 10 = 5.7 per feed, so
                         // 10 feeds reach -570 + 57 = -513. An int divided by a float gives float
                         // division here.
-                        m_ratio = Math.Abs(PetGrowthStageVector2_B + 570) / (PetGrowthStageRatio_A * maxFeedTimes);
+                        m_ratio = Math.Abs(PetGrowthStageVector2_B - PetGrowthStageVector2_A) / (PetGrowthStageRatio_A * maxFeedTimes);
                         tempNewOffset = new Vector2(PetGrowthStageVector2_A + feedTimes * m_ratio, 0);
                     }
                     break;
