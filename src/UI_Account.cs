@@ -355,9 +355,7 @@ public class UI_Account : G_BaseUI
     public string GetMobileCode()
     { 
         string cur = m_uAreaCode.text;
-        string result = cur.Substring(1, cur.Length - 1);
-         
-        return result;
+        return cur.Substring(1, cur.Length - 1);
     }
     
     public void SendLoginData()

@@ -273,17 +273,15 @@ namespace Pat_Game
             switch (random)
             {
                 case 1:
-                    int y1 = randomY;
-                    cloudTP.from = new Vector3(540 + cloudWidth, -y1, 0);
-                    cloudTP.to = new Vector3(-540 + cloudWidth - cloudWidth, -y1, 0);
+                    cloudTP.from = new Vector3(540 + cloudWidth, -randomY, 0);
+                    cloudTP.to = new Vector3(-540 + cloudWidth - cloudWidth, -randomY, 0);
                     cloudTP.duration = duration;
                     cloudGo.transform.localRotation = new Quaternion(0, 180, 0, 0);
                     cloudGo.GetComponent<UIC_Cloud>().ResetEffectCloud(index);
                     break;
                 case 2:
-                    int y2 = randomY;
-                    cloudTP.from = new Vector3(-540 - cloudWidth, -y2, 0);
-                    cloudTP.to = new Vector3(540, -y2, 0);
+                    cloudTP.from = new Vector3(-540 - cloudWidth, -randomY, 0);
+                    cloudTP.to = new Vector3(540, -randomY, 0);
                     cloudTP.duration = duration;
                     cloudGo.transform.localRotation = new Quaternion(0, 0, 0, 0);
                     cloudGo.GetComponent<UIC_Cloud>().ResetEffectCloud(index);
@@ -512,8 +510,7 @@ namespace Pat_Game
                     // The token and currency are kept on fields here. HandleChangeUI7 copies them
                     // into the player data on the main thread.
                     m_sGameToken = G_Json.GetJsonKeyString(strData, "Token");
-                    int tempCurrencyType = G_Json.GetJsonKeyInt(strData, "CurrencyType");
-                    m_iCurrencyType = tempCurrencyType;
+                    m_iCurrencyType = G_Json.GetJsonKeyInt(strData, "CurrencyType");
                     StartMainThreadHandle(MainThreadHandleType.ChangeUI7, string.Empty);
                     break;
                 // Code 101 clears the token, and HandleChangeUI8 closes the screen.
@@ -997,8 +994,7 @@ namespace Pat_Game
         void RefreshUIStart()
         {
             ChangeFeedPetAnimation();
-            Vector2 tempNewOffset = new Vector2(PetGrowthStageVector2_A, 0);
-            progressPanel.clipOffset = tempNewOffset;
+            progressPanel.clipOffset = new Vector2(PetGrowthStageVector2_A, 0);
             // The empty state shows the bar at its -570 start and "0/0".
             progressLabel.text = string.Format(G_Localization.GetLocalization(progressLabel.stringId), 0, 0);
             SetFeedButtonState(FEED_BUTTON_STATE.NONE);
@@ -1015,14 +1011,10 @@ namespace Pat_Game
 
         void ChangeFeedPetAnimation()
         {
-            EventDelegate.Callback callback1, callback2, callback3;
+            EventDelegate.Callback callback1, callback3;
             callback1 = () =>
             {
                 DestroyTween(fetTexture.gameObject);
-            };
-            callback2 = () =>
-            {
-                DestroyTween(gameBgTexture.gameObject);
             };
             callback3 = () =>
             {
@@ -1048,14 +1040,12 @@ namespace Pat_Game
                             fetTexture.GetComponent<UIC_Pet>().Clear();
                             SetEffectCloudActive(true);
 
-                            Texture tempBgTextrue = GABTexture("GameBg_Main");
-                            gameBgTexture.mainTexture = tempBgTextrue;
+                            gameBgTexture.mainTexture = GABTexture("GameBg_Main");
 
                             nestBgTexture.gameObject.SetActive(true);
                             nestTexture.gameObject.SetActive(true);
 
-                            Texture tempTextrue = GABTexture("AddPet");
-                            fetTexture.mainTexture = tempTextrue;
+                            fetTexture.mainTexture = GABTexture("AddPet");
 
                             OnTweenForDestroy(fetTexture.gameObject, TweenType.ScaleAndAlpha3, callback1);
 
@@ -1070,14 +1060,12 @@ namespace Pat_Game
                             SetEffectCloudActive(true);
 
                             Handheld.Vibrate();
-                            Texture tempBgTextrue = GABTexture("GameBg_Main");
-                            gameBgTexture.mainTexture = tempBgTextrue;
+                            gameBgTexture.mainTexture = GABTexture("GameBg_Main");
 
                             nestBgTexture.gameObject.SetActive(true);
                             nestTexture.gameObject.SetActive(true);
 
-                            Texture tempTextrue = GABTexture(GetPetEggTex(m_iPetAnimationType / 3));
-                            fetTexture.mainTexture = tempTextrue;
+                            fetTexture.mainTexture = GABTexture(GetPetEggTex(m_iPetAnimationType / 3));
 
                             effectMask.gameObject.SetActive(true);
                             OnTweenForDestroy(effectMask.gameObject, TweenType.ScaleAndAlpha4, callback3);
@@ -1297,8 +1285,7 @@ namespace Pat_Game
 
             progressPanel.clipOffset = tempNewOffset;
             // The label shows the raw count, because feedTimes was rebased above.
-            int m_iFeedTimes = GDMgr.Instance.m_iCurFeedPets[0].feedTimes;
-            progressLabel.text = string.Format(G_Localization.GetLocalization(progressLabel.stringId), m_iFeedTimes, maxFeedTimes);
+            progressLabel.text = string.Format(G_Localization.GetLocalization(progressLabel.stringId), GDMgr.Instance.m_iCurFeedPets[0].feedTimes, maxFeedTimes);
         }
 
         void ChangePetGrowthStage()
@@ -1668,8 +1655,7 @@ namespace Pat_Game
                         // The draw is 1-999, so about 1% per update. While in Static2,
                         // UpdatePetAnimation plays nothing, so the pet holds on the last frame
                         // shown by Static.
-                        bool value = UnityEngine.Random.Range(1, 1000) <= 10;
-                        if (value)
+                        if (UnityEngine.Random.Range(1, 1000) <= 10)
                         {
                             m_ePetAIState = PetAIState.PAS_Feed;
                         }
@@ -1809,8 +1795,7 @@ namespace Pat_Game
 
                 fetTextureBg.enabled = false;
                 // Frame texture names are numbered from 1 while index2 counts from 0.
-                Texture tempTextrue = GABTexture(m_sPetChangeAnName + (index2 + 1).ToString());
-                fetTextureBg.mainTexture = tempTextrue;
+                fetTextureBg.mainTexture = GABTexture(m_sPetChangeAnName + (index2 + 1).ToString());
                 fetTextureBg.enabled = true;
             }
         }
@@ -1832,8 +1817,7 @@ namespace Pat_Game
                     break;
             }
 
-            Texture tempTextrue = GABTexture(m_sPetChangeAnName + (1).ToString());
-            fetTextureBg.mainTexture = tempTextrue;
+            fetTextureBg.mainTexture = GABTexture(m_sPetChangeAnName + (1).ToString());
         }
 
         void UpdatePetTextures(int i)
