@@ -325,8 +325,8 @@ public class MSMgr : G_MonoSingleton<MSMgr>
     {
         // 1000 * 20 = 20000 ms, so the reminder is scheduled 20 seconds after start. Awake cleared
         // earlier notifications, so each launch leaves a single reminder with id 1.
-        long oneDayMilliseconds = 1000 * 20; //70为正常时间 20 为方便receive
-        LocalNotification.SendNotification(1, oneDayMilliseconds, "天天养宠", "别忘记喂养你的宠物哦", new Color32(0xff, 0x44, 0x44, 255),
+        long delayMilliseconds = 1000 * 20; //70为正常时间 20 为方便receive
+        LocalNotification.SendNotification(1, delayMilliseconds, "天天养宠", "别忘记喂养你的宠物哦", new Color32(0xff, 0x44, 0x44, 255),
                                            true, true, true, "app_icon", null, "default");
 
         //根据配置或继续播放音乐

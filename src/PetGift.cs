@@ -22,16 +22,16 @@ public class PetGift
     {
         List<PetGift> petGiftDateList = new List<PetGift>();
 
-        foreach (JsonData pet in jd)
+        foreach (JsonData petGift in jd)
         {
-            PetGift petData = new PetGift()
+            PetGift petGiftData = new PetGift()
             {
-                id       = pet["Id"].ToString(),
-                petGiftType   = int.Parse(pet["PetGiftType"].ToString()),
-                petGiftName   = pet["PetGiftName"].ToString(),
-                petGiftNums   = int.Parse(pet["PetGiftNums"].ToString()),
+                id       = petGift["Id"].ToString(),
+                petGiftType   = int.Parse(petGift["PetGiftType"].ToString()),
+                petGiftName   = petGift["PetGiftName"].ToString(),
+                petGiftNums   = int.Parse(petGift["PetGiftNums"].ToString()),
             };
-            petGiftDateList.Add(petData);
+            petGiftDateList.Add(petGiftData);
         }
         return petGiftDateList;
     }

@@ -48,14 +48,14 @@ public class PetGiftItem : MonoBehaviour
         m_bDiscardChange = false;
         if(giftNums == 0)
         {
-            m_uGiftIcon.spriteName = GetGiftName(giftType);
+            m_uGiftIcon.spriteName = GetGiftIcon(giftType);
             m_uGiftName.text = giftName;
             m_uGiftNums.text = "X " + giftNums.ToString();
             m_uDiscardButton.gameObject.SetActive(false);
         }
         else
         {
-            m_uGiftIcon.spriteName = GetGiftName(giftType);
+            m_uGiftIcon.spriteName = GetGiftIcon(giftType);
             m_uGiftName.text = giftName;
             m_uGiftNums.text = "X " + giftNums.ToString();
             m_uDiscardButton.gameObject.SetActive(true);
@@ -65,7 +65,7 @@ public class PetGiftItem : MonoBehaviour
     /// <summary>
     /// Any type outside 0 to 8, including negatives, falls back to the lollipop sprite.
     /// </summary>
-    private string GetGiftName(int giftType)
+    private string GetGiftIcon(int giftType)
     {
         switch(giftType)
         {

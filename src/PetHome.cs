@@ -22,16 +22,16 @@ public class PetHome
     {
         List<PetHome> petHomeDateList = new List<PetHome>();
 
-        foreach (JsonData pet in jd)
+        foreach (JsonData petHome in jd)
         {
-            PetHome petData = new PetHome()
+            PetHome petHomeData = new PetHome()
             {
-                id       = pet["Id"].ToString(),
-                petType  = int.Parse(pet["PetType"].ToString()),
-                petHomeType = int.Parse(pet["PetHomeType"].ToString()),
-                petTravelTime = long.Parse(pet["PetTravelTime"].ToString()),
+                id       = petHome["Id"].ToString(),
+                petType  = int.Parse(petHome["PetType"].ToString()),
+                petHomeType = int.Parse(petHome["PetHomeType"].ToString()),
+                petTravelTime = long.Parse(petHome["PetTravelTime"].ToString()),
             };
-            petHomeDateList.Add(petData);
+            petHomeDateList.Add(petHomeData);
         }
         return petHomeDateList;
     }

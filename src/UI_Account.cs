@@ -462,13 +462,13 @@ public class UI_Account : G_BaseUI
     {
         // Random.Range with ints excludes the maximum, so direction is 1 or 2 and height is 500 to
         // 899.
-        int num2 = UnityEngine.Random.Range(1, 3);
+        int direction = UnityEngine.Random.Range(1, 3);
         int pigY = UnityEngine.Random.Range(500, 900);
         float duration = GetPigDuration(index);
         // With scale 0.3 the offset is 162. Right-to-left runs from x 702 to -540, and
         // left-to-right from -702 to 540.
         float pigPosOffset = 540f * GetPigLocalScale(index);
-        switch (num2)
+        switch (direction)
         {
             case 1:
                 pigTP.from = new Vector3(540f + pigPosOffset, -pigY, 0f);

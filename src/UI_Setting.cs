@@ -10,7 +10,7 @@ public class UI_Setting : G_BaseUI
     [SerializeField]
     private UISprite m_sSoundEffectSprite;
 
-    private bool m_bMusicChange = false;
+    private bool m_bMusicOn = false;
 
     private Vector3 m_vMusicSpriteInitPos = new Vector3(14.0f, 0, 0);
     private Vector3 m_vMusicSpriteMovePos = new Vector3(-110.0f, 0, 0);
@@ -31,10 +31,10 @@ public class UI_Setting : G_BaseUI
         HideUI();
 
         // Any stored value other than "0" counts as music on.
-        m_bMusicChange = !MSMgr.m_PlayerData.OpenMusic.Equals("0");
+        m_bMusicOn = !MSMgr.m_PlayerData.OpenMusic.Equals("0");
         // The sprite position mirrors the flag: x = -110 means on and x = 14 means off. It must be
-        // moved together with m_bMusicChange.
-        m_sMusicSprite.transform.localPosition = m_bMusicChange ? m_vMusicSpriteMovePos : m_vMusicSpriteInitPos;
+        // moved together with m_bMusicOn.
+        m_sMusicSprite.transform.localPosition = m_bMusicOn ? m_vMusicSpriteMovePos : m_vMusicSpriteInitPos;
     }
 
     protected override void OnShow()
@@ -112,11 +112,11 @@ public class UI_Setting : G_BaseUI
 
     public void ClickMusic()
     {
-        m_bMusicChange = !m_bMusicChange;
-        m_sMusicSprite.transform.localPosition = m_bMusicChange ? m_vMusicSpriteMovePos : m_vMusicSpriteInitPos;
+        m_bMusicOn = !m_bMusicOn;
+        m_sMusicSprite.transform.localPosition = m_bMusicOn ? m_vMusicSpriteMovePos : m_vMusicSpriteInitPos;
         // AudioListener.pause pauses all listener-bound audio, not only music. OpenMusic stores
         // the choice as "1" or "0", matching the check in OnStart.
-        if (m_bMusicChange)
+        if (m_bMusicOn)
         {
             AudioListener.pause = false;
             MSMgr.m_PlayerData.OpenMusic = "1";

@@ -279,11 +279,11 @@ public class UI_Shop : G_BaseUI
     {
         // The verification code is taken from the UI_BuyVCC input field at send time.
         string vcc = G_MonoSingleton<G_UIMgr>.Instance().GetUI<UI_BuyVCC>("UI_BuyVCC").m_uVerificationCode.value;
-        bool petType = false;
+        bool noPassword = false;
         // pos is an index into the current m_lGoods order. int.Parse throws if it is not numeric.
-        int bugPetType = GDMgr.Instance.m_lGoods[int.Parse(pos)].petType;
+        int petType = GDMgr.Instance.m_lGoods[int.Parse(pos)].petType;
         C2S_Buy iC2SBuy = new C2S_Buy();
-        G_MonoSingleton<MSMgr>.Instance().SendWebSocket(iC2SBuy.CreateBuyMsg(bugPetType, vcc, petType));
+        G_MonoSingleton<MSMgr>.Instance().SendWebSocket(iC2SBuy.CreateBuyMsg(petType, vcc, noPassword));
     }
 
     public void SendBugGoods()

@@ -42,8 +42,8 @@ public class UI_TravelAlbum : G_BaseUI
         // and position (-87,446,0).
         var Travels = GDMgr.Instance.m_TravelAlbums;
         TravelAlbumBg.mainTexture = GABTexture(GetAlbumBg(Travels[0]));
-        Vector2 initialPoint = GetAlbumDimensions(Travels[0]);
-        TravelAlbumBg.gameObject.GetComponent<UIWidget>().SetDimensions((int)initialPoint.x, (int)initialPoint.y);
+        Vector2 albumDimensions = GetAlbumDimensions(Travels[0]);
+        TravelAlbumBg.gameObject.GetComponent<UIWidget>().SetDimensions((int)albumDimensions.x, (int)albumDimensions.y);
         TravelAlbumRoles[0].spriteName = GetPetSell(Travels[1]);
         TravelAlbumBg.gameObject.transform.localPosition = new Vector3(Travels[2], Travels[3], Travels[4]);
         m_uTitle.text = GetAlbumTitle(Travels[0]);

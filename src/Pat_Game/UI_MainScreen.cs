@@ -69,7 +69,7 @@ namespace Pat_Game
         /// <summary>
         /// This is the coin text with the fraction already stripped.
         /// </summary>
-        string m_iCoins;
+        string m_sCoins;
 
         string m_sPetChangeAnName;
         float totalTime;
@@ -587,8 +587,8 @@ namespace Pat_Game
             // a non-numeric string.
             string tempPos = G_UIMgr.Instance().GetUI<UI_Shop>("UI_Shop").m_sBugGoodsPos;
             int payMoney = GDMgr.Instance.m_lGoods[int.Parse(tempPos)].price;
-            int i = GDMgr.Instance.m_lGoods[int.Parse(tempPos)].petType;
-            AnalySDK.trackPayEvent(new ALSDKPayEvent { payMoney = payMoney, payContent = "购买：" + GetPetEgg(i) + " 数量：1个" });
+            int petType = GDMgr.Instance.m_lGoods[int.Parse(tempPos)].petType;
+            AnalySDK.trackPayEvent(new ALSDKPayEvent { payMoney = payMoney, payContent = "购买：" + GetPetEgg(petType) + " 数量：1个" });
         }
 
         protected override void HandleFeedSuccess()
@@ -747,21 +747,21 @@ namespace Pat_Game
         {
             string tempPetId = G_Json.GetJsonKeyString(strData, "PetId");
             int sameFeedTime = G_Json.GetJsonKeyInt(strData, "SameDayFeedTimes");
-            int time = G_Json.GetJsonKeyInt(strData, "FeedTimes");
+            int feedTimes = G_Json.GetJsonKeyInt(strData, "FeedTimes");
             // This also indexes the first pet without a count check.
             string tempId = GDMgr.Instance.m_iCurFeedPets[0].id;
 
             if (tempId.Equals(tempPetId))
             {
                 GDMgr.Instance.m_iCurFeedPets[0].sameDayFeedTimes = sameFeedTime;
-                GDMgr.Instance.m_iCurFeedPets[0].feedTimes = time;
+                GDMgr.Instance.m_iCurFeedPets[0].feedTimes = feedTimes;
             }
             else
             {
                 Debug.LogError("PetId 错误");
             }
 
-            if (time == GDMgr.Instance.m_iCurFeedPets[0].maxFeedTimes)
+            if (feedTimes == GDMgr.Instance.m_iCurFeedPets[0].maxFeedTimes)
             {
                 StartMainThreadHandle(MainThreadHandleType.RefreshUI3, string.Empty);
             }
@@ -857,7 +857,7 @@ namespace Pat_Game
             string tempCoins = jsonData["Coins"].ToString();
             // The fraction is dropped as text, with no rounding, so "123.99" becomes "123". A
             // value with no '.' is kept as is.
-            m_iCoins = (tempCoins.IndexOf(".") == -1 ? tempCoins : tempCoins.Substring(0, tempCoins.IndexOf(".")));
+            m_sCoins = (tempCoins.IndexOf(".") == -1 ? tempCoins : tempCoins.Substring(0, tempCoins.IndexOf(".")));
             StartMainThreadHandle(MainThreadHandleType.RefreshLabel, string.Empty);
             Debug.Log("UpdateCoins");
         }
@@ -877,7 +877,7 @@ namespace Pat_Game
                 coinIconTop.gameObject.GetComponent<UIWidget>().SetDimensions(70, 70);
             }
 
-            coinsLabel.text = m_iCoins;
+            coinsLabel.text = m_sCoins;
         }
 
         void HandleNetRecEventForUpdatePets(params object[] paramList)
@@ -888,12 +888,12 @@ namespace Pat_Game
             // replaces neither list, and HandleRefreshUI then does nothing.
             int tempState = G_Json.GetJsonKeyInt(jsonData.ToJson(), "State");
 
-            List<Pet> m_iPets = Pet.ParsePets(jsonData["Pets"]);
+            List<Pet> tempPets = Pet.ParsePets(jsonData["Pets"]);
 
             if (tempState == 0)
-                GDMgr.Instance.m_iCurFeedPets = m_iPets;
+                GDMgr.Instance.m_iCurFeedPets = tempPets;
             else if (tempState == 1)
-                GDMgr.Instance.m_iCurSellPets = m_iPets;
+                GDMgr.Instance.m_iCurSellPets = tempPets;
 
             m_iUpdatePetsState = tempState;
 
@@ -1011,12 +1011,12 @@ namespace Pat_Game
 
         void ChangeFeedPetAnimation()
         {
-            EventDelegate.Callback callback1, callback3;
-            callback1 = () =>
+            EventDelegate.Callback onPetTweenFinished, onMaskTweenFinished;
+            onPetTweenFinished = () =>
             {
                 DestroyTween(fetTexture.gameObject);
             };
-            callback3 = () =>
+            onMaskTweenFinished = () =>
             {
                 effectMask.gameObject.SetActive(false);
                 DestroyTween(effectMask.gameObject);
@@ -1047,7 +1047,7 @@ namespace Pat_Game
 
                             fetTexture.mainTexture = GABTexture("AddPet");
 
-                            OnTweenForDestroy(fetTexture.gameObject, TweenType.ScaleAndAlpha3, callback1);
+                            OnTweenForDestroy(fetTexture.gameObject, TweenType.ScaleAndAlpha3, onPetTweenFinished);
 
                             StartPetAnimationA = false;
                         }
@@ -1068,11 +1068,11 @@ namespace Pat_Game
                             fetTexture.mainTexture = GABTexture(GetPetEggTex(m_iPetAnimationType / 3));
 
                             effectMask.gameObject.SetActive(true);
-                            OnTweenForDestroy(effectMask.gameObject, TweenType.ScaleAndAlpha4, callback3);
+                            OnTweenForDestroy(effectMask.gameObject, TweenType.ScaleAndAlpha4, onMaskTweenFinished);
 
                             ResetPetChangeAnimation(PetChangeAniType.Smoke);
 
-                            OnTweenForDestroy(fetTexture.gameObject, TweenType.ScaleAndAlpha3, callback1);
+                            OnTweenForDestroy(fetTexture.gameObject, TweenType.ScaleAndAlpha3, onPetTweenFinished);
 
                             StartPetAnimationB = false;
                         }
@@ -1085,7 +1085,7 @@ namespace Pat_Game
                             Handheld.Vibrate();
 
                             effectMask.gameObject.SetActive(true);
-                            OnTweenForDestroy(effectMask.gameObject, TweenType.ScaleAndAlpha4, callback3);
+                            OnTweenForDestroy(effectMask.gameObject, TweenType.ScaleAndAlpha4, onMaskTweenFinished);
                             // For these types only the inner nest is hidden, and the nest
                             // background stays.
                             if (NoNeedShowNest(m_iPetAnimationType/3))
@@ -1125,7 +1125,7 @@ namespace Pat_Game
                             Handheld.Vibrate();
 
                             effectMask.gameObject.SetActive(true);
-                            OnTweenForDestroy(effectMask.gameObject, TweenType.ScaleAndAlpha4, callback3);
+                            OnTweenForDestroy(effectMask.gameObject, TweenType.ScaleAndAlpha4, onMaskTweenFinished);
 
                             if (NoNeedShowNest(m_iPetAnimationType/3))
                             {
@@ -1168,7 +1168,7 @@ namespace Pat_Game
                             Handheld.Vibrate();
 
                             effectMask.gameObject.SetActive(true);
-                            OnTweenForDestroy(effectMask.gameObject, TweenType.ScaleAndAlpha4, callback3);
+                            OnTweenForDestroy(effectMask.gameObject, TweenType.ScaleAndAlpha4, onMaskTweenFinished);
 
                             nestBgTexture.gameObject.SetActive(true);
                             nestTexture.gameObject.SetActive(false);
@@ -1231,7 +1231,7 @@ namespace Pat_Game
             int maxFeedTimes = GDMgr.Instance.m_iCurFeedPets[0].maxFeedTimes;
 
             Vector2 tempNewOffset = new Vector2(0, 0);
-            float m_ratio = 0f;
+            float tempRatio = 0f;
             switch (m_ePetGrowthStage)
             {
                 // Nothing shares the Begin formula. The early return means Nothing only arrives
@@ -1243,8 +1243,8 @@ namespace Pat_Game
                         // to its end x. With maxFeedTimes 100 this is 57 / 10 = 5.7 per feed, so
                         // 10 feeds reach -570 + 57 = -513. An int divided by a float gives float
                         // division here.
-                        m_ratio = Math.Abs(PetGrowthStageVector2_B - PetGrowthStageVector2_A) / (PetGrowthStageRatio_A * maxFeedTimes);
-                        tempNewOffset = new Vector2(PetGrowthStageVector2_A + feedTimes * m_ratio, 0);
+                        tempRatio = Math.Abs(PetGrowthStageVector2_B - PetGrowthStageVector2_A) / (PetGrowthStageRatio_A * maxFeedTimes);
+                        tempNewOffset = new Vector2(PetGrowthStageVector2_A + feedTimes * tempRatio, 0);
                     }
                     break;
                 case PetGrowthStage.PGS_Egg:
@@ -1252,8 +1252,8 @@ namespace Pat_Game
                         // The count is rebased to the stage start. With max 100, 30 feeds become
                         // 20, and 20 × (113 / 20) = 113 lands on -400.
                         feedTimes = (int)(feedTimes - PetGrowthStageRatio_A * maxFeedTimes);
-                        m_ratio = Math.Abs(PetGrowthStageVector2_C - PetGrowthStageVector2_B) / (PetGrowthStageRatio_B * maxFeedTimes);
-                        tempNewOffset = new Vector2(PetGrowthStageVector2_B + feedTimes * m_ratio, 0);
+                        tempRatio = Math.Abs(PetGrowthStageVector2_C - PetGrowthStageVector2_B) / (PetGrowthStageRatio_B * maxFeedTimes);
+                        tempNewOffset = new Vector2(PetGrowthStageVector2_B + feedTimes * tempRatio, 0);
                     }
                     break;
                 case PetGrowthStage.PGS_Init:
@@ -1262,8 +1262,8 @@ namespace Pat_Game
                         // equals A + B, so changing it moves both. With max 100, 60 feeds become
                         // 30, and 30 × (170 / 30) = 170 lands on -230.
                         feedTimes = (int)(feedTimes - PetGrowthStageRatio_C * maxFeedTimes);
-                        m_ratio = Math.Abs(PetGrowthStageVector2_D - PetGrowthStageVector2_C) / (PetGrowthStageRatio_C * maxFeedTimes);
-                        tempNewOffset = new Vector2(PetGrowthStageVector2_C + feedTimes * m_ratio, 0);
+                        tempRatio = Math.Abs(PetGrowthStageVector2_D - PetGrowthStageVector2_C) / (PetGrowthStageRatio_C * maxFeedTimes);
+                        tempNewOffset = new Vector2(PetGrowthStageVector2_C + feedTimes * tempRatio, 0);
                     }
                     break;
                 case PetGrowthStage.PGS_Adult:
@@ -1272,8 +1272,8 @@ namespace Pat_Game
                         // max 100, 99 feeds become 39, and 39 × 5.75 ≈ 224 gives about -6. At
                         // exactly 100 the stage is Sell and is pinned to 0.
                         feedTimes = (int)(feedTimes - PetGrowthStageRatio_E * maxFeedTimes);
-                        m_ratio = Math.Abs(PetGrowthStageVector2_E - PetGrowthStageVector2_D) / (PetGrowthStageRatio_D * maxFeedTimes);
-                        tempNewOffset = new Vector2(PetGrowthStageVector2_D + feedTimes * m_ratio, 0);
+                        tempRatio = Math.Abs(PetGrowthStageVector2_E - PetGrowthStageVector2_D) / (PetGrowthStageRatio_D * maxFeedTimes);
+                        tempNewOffset = new Vector2(PetGrowthStageVector2_D + feedTimes * tempRatio, 0);
                     }
                     break;
                 case PetGrowthStage.PGS_Sell:
@@ -1767,20 +1767,20 @@ namespace Pat_Game
 
             timer2 += Time.deltaTime;
             int tempAniMaxIndex = 0;
-            float tempAniDurationIndex = 0f;
+            float tempAniFrameDuration = 0f;
             // Smoke has 11 frames at about 0.08 s each, just under a second. Bomb has 14 frames at
             // about 0.04 s, just over half a second.
             if (m_sPetChangeAnName.Equals("Change_Pet_"))
             {
-                tempAniDurationIndex = 0.08f;
+                tempAniFrameDuration = 0.08f;
                 tempAniMaxIndex = 11;
             }
             else
             {
-                tempAniDurationIndex = 0.04f;
+                tempAniFrameDuration = 0.04f;
                 tempAniMaxIndex = 14;
             }
-            if (timer2 > tempAniDurationIndex)
+            if (timer2 > tempAniFrameDuration)
             {
                 timer2 = 0;
                 if (index2 < tempAniMaxIndex - 1)
@@ -1874,13 +1874,13 @@ namespace Pat_Game
 
             // The screen is hidden only from the tween's finish callback, so the close animation
             // plays first.
-            EventDelegate.Callback GetOnWillDestroy = () =>
+            EventDelegate.Callback onFinished = () =>
             {
                 G_UIMgr.Instance().HideUI("UIMainScreen");
                 DestroyTween();
             };
 
-            OnTween(TweenType.ScaleAndAlpha, GetOnWillDestroy);
+            OnTween(TweenType.ScaleAndAlpha, onFinished);
         }
 
         /// <summary>
