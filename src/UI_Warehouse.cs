@@ -228,7 +228,7 @@ public class UI_Warehouse : G_BaseUI
 
     public void ClickEgg()
     {
-        StartEffectMask(effectMask); // 方案1
+        StartEffectMask(effectMask);
 
         // Old rows must be gone before the new list is added to the grid.
         OnDisable();
@@ -245,7 +245,7 @@ public class UI_Warehouse : G_BaseUI
 
     public void ClickPet()
     {
-        StartEffectMask(effectMask);  // 方案1
+        StartEffectMask(effectMask);
 
         OnDisable();
         m_eWarehousePropType = WarehousePropType.WPT_Pet;
