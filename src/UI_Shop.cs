@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using G_Engine;
 using Pat_Game;
-using System;
 
 public class UI_Shop : G_BaseUI
 {
